@@ -1,0 +1,40 @@
+namespace AvatarGalaxy
+{
+    public class BlockEvent
+    {
+
+        public Microsoft.Xna.Framework.Vector3 Position;
+
+        public int BlockType;
+
+        /// <summary>
+        /// Starts false for every new event; no shown code sets it, so any use as a sent-once
+        /// marker is up to callers.
+        /// </summary>
+        public bool IsNetworkWritten = false;
+
+    }
+
+    /// <summary>
+    /// BlockBuildEvents are used to sent a command to build a block with at a specified position with a
+    /// given type.
+    /// </summary>
+    public class BlockBuildEvent : BlockEvent
+    {
+
+
+        public BlockBuildEvent()
+        {
+            // Explicitly zeroes the position, so an event created before its target is known
+            // points at the origin.
+            Position = new Microsoft.Xna.Framework.Vector3();
+        }
+
+
+        public static BlockBuildEvent CreateEvent()
+        {
+            return new BlockBuildEvent();
+        }
+
+    }
+}

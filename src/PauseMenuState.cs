@@ -1,0 +1,11 @@
+namespace AvatarGalaxy
+{
+    /// <summary>
+    /// The pages of the pause menu.
+    /// </summary>
+    public enum PauseMenuState
+    {
+        BaseMenu,
+        Relics
+    }
+}
