@@ -1,4 +1,3 @@
-using TechCraftEngine.TerrainEng;
 using TechCraftEngine.WorldEngine;
 using com.dreamwagon.axe;
  

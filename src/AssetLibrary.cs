@@ -150,7 +150,7 @@ namespace AvatarGalaxy {
 
             // Maps each PlanetType to its shared planet instance, so lookups return the objects
             // loaded above.
-            planetMap.Add(PlanetType.HomePlanet, homePlanet);
+            planetMap.Add(PlanetType.HomeWorld, homePlanet);
             planetMap.Add(PlanetType.Cronus, cronusPlanet);
             planetMap.Add(PlanetType.Nusku, nuskuPlanet);
             planetMap.Add(PlanetType.Antum, antumPlanet);

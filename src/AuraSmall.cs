@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
-using AvatarGalaxy.ParticleSystem;
 using TechCraftEngine;
 using TechCraftEngine.Particles;
 using Microsoft.Xna.Framework.Graphics;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using com.dreamwagon.axe;
-using com.dreamwagon.axe.player;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
@@ -82,9 +81,9 @@ namespace AvatarGalaxy {
         private static Dictionary<int, Tween> repeatLimits = new Dictionary<int, Tween>();
 
         public void Init() {
-            // Only MissingRelic is rate-limited: its tween runs 0 to 1 over 0.34, so canPlay
+            // Only footsteps (WalkingSound) are rate-limited: the tween runs 0 to 1 over 0.34, so canPlay
             // allows it once per completed run.
-            repeatLimits.Add((int)RepeatableSounds.MissingRelic, new Tween(0, 1.0f, 0.34f));
+            repeatLimits.Add((int)RepeatableSounds.WalkingSound, new Tween(0, 1.0f, 0.34f));
         }
 
         public void Update(GameTime gameTime) {

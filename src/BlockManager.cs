@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TechCraftEngine.TerrainEng;
 using com.dreamwagon.axe;
 using TechCraftEngine.WorldEngine;
 using Microsoft.Xna.Framework;

@@ -1,7 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
-using AvatarGalaxy.ParticleSystem;
 using TechCraftEngine;
 using TechCraftEngine.Particles;
 

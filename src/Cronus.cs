@@ -111,9 +111,9 @@ namespace AvatarGalaxy
 				snowOffset3.Z = (r.Next(11) - 5) * 5;
 				// Three flakes are spawned every frame at zero velocity, so snowfall density
 				// follows the frame rate.
-				ParticleSystemManager.particleSystems[(int)ParticleType.SNOW].AddParticle(currentCamera.Position + snowOffset1, Constants.Vec3Zero);
-				ParticleSystemManager.particleSystems[(int)ParticleType.SNOW].AddParticle(currentCamera.Position + snowOffset2, Constants.Vec3Zero);
-				ParticleSystemManager.particleSystems[(int)ParticleType.SNOW].AddParticle(currentCamera.Position + snowOffset3, Constants.Vec3Zero);
+				ParticleSystemManager.particleSystems[(int)ParticleSystemType.Snow].AddParticle(currentCamera.Position + snowOffset1, Constants.Vec3Zero);
+				ParticleSystemManager.particleSystems[(int)ParticleSystemType.Snow].AddParticle(currentCamera.Position + snowOffset2, Constants.Vec3Zero);
+				ParticleSystemManager.particleSystems[(int)ParticleSystemType.Snow].AddParticle(currentCamera.Position + snowOffset3, Constants.Vec3Zero);
 			}
 
 			//Update BlockCoins

@@ -9,7 +9,6 @@ using Microsoft.Xna.Framework.Input;
 using System.Collections;
 using com.dreamwagon.axe;
 using TechCraftEngine.Particles;
-using com.dreamwagon.axe.player;
 
 namespace AvatarGalaxy {
     public class DesertShark : Enemy {
@@ -77,7 +76,7 @@ namespace AvatarGalaxy {
         
         public override void Kill() {
             for (int i = 0; i < 9; i++ ) {
-                ParticleSystemManager.particleSystems[(int)ParticleSystemIndex.ETHER].AddParticle(Position + etherOffset, Vector3.Zero);
+                ParticleSystemManager.particleSystems[(int)ParticleSystemType.EnemyEther].AddParticle(Position + etherOffset, Vector3.Zero);
             }
             base.Kill();
         }

@@ -21,7 +21,7 @@ namespace AvatarGalaxy
         {
             this.Position = Position;
 
-            Id = (int)ProjectileItem.ProjectileType.DesertSkull;
+            Id = (int)ProjectileType.DesertSkull;
 
             // The given direction is scaled by speed, so a unit vector moves 0.1 per update.
             this.Velocity = Velocity * speed;
@@ -34,7 +34,7 @@ namespace AvatarGalaxy
             // consulted here.
             Position += Velocity;
             // One fire particle per update leaves a trail at the current position.
-            ParticleSystemManager.particleSystems[(int)ParticleSystemManager.ParticleId.RedFire].AddParticle(Position, Vector3.Zero);
+            ParticleSystemManager.particleSystems[(int)ParticleSystemType.FireAura].AddParticle(Position, Vector3.Zero);
             UpdateBounds();
         }
 

@@ -89,7 +89,7 @@ namespace AvatarGalaxy
 				{
 					// Exit waits for the save to finish; if saving never ends, the screen stays
 					// up.
-					if (StorageManager.getInstance().SavingState == com.obmefen.axe.SavingState.NotSaving)
+					if (StorageManager.getInstance().SavingState == SavingState.NotSaving)
 						GalaxyGame.getInstance().ExitGame();
 				}
 			}

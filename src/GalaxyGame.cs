@@ -73,6 +73,7 @@ namespace AvatarGalaxy
             bloom.Settings = BloomSettings.PresetSettings[6];
 
             galaxyAudio.Init();
+            Components.Add(new GamerServicesComponent(this));
         }
 
         /// <summary>
@@ -173,6 +174,7 @@ namespace AvatarGalaxy
             base.Camera = new ArcBallCamera(this);
 
             InputManager.Initialize();
+            Constants.Init();
 
             // Keeps the title-safe left edge, width and height, and moves only the top edge down
             // to 50 pixels.

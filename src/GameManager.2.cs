@@ -44,6 +44,7 @@ namespace AvatarGalaxy
             BaseCamera tempCam = cameraManager.getCurrentCamera();
             GalaxyGame.getInstance().particleSystemManager.Update(gameTime, tempCam.View, tempCam.Projection, currentPlanet.world);
             GalaxyGame.getInstance().projectileManager.Update(gameTime, tempCam.View, tempCam.Projection, currentPlanet.world);
+            GalaxyGame.getInstance().blockManager.Update(gameTime, currentPlanet.world);
 
             bool runAnim;
             foreach (Player player in GalaxyGame.getInstance().players.Values)

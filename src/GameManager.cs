@@ -14,7 +14,7 @@ namespace AvatarGalaxy
         /// The world swap at TRANSITION_CHANGE_TIME, 1600 of 3200 ms, falls halfway through this
         /// fade.
         /// </summary>
-        public com.obmefen.axe.Tween transitionWhiteTween = new com.obmefen.axe.Tween(0.0f, 255.0f, 3.2f, new com.obmefen.axe.Function(new com.obmefen.axe.Function.TypeDelegate(com.obmefen.axe.Function.PingPong)));
+        public com.obmefen.axe.Tween transitionWhiteTween = new com.obmefen.axe.Tween(0.0f, 255.0f, 3.2f, new com.obmefen.axe.Function(new com.obmefen.axe.Function.MethodDelegate(com.obmefen.axe.Function.PingPong)));
         public Color transitionColor = new Color(255, 255, 255, 255);
         public bool pendingTransition = false;
 

@@ -52,7 +52,7 @@ namespace AvatarGalaxy
 
             // Index 2 in particleSystems is assumed to be the aura system; reordering that list
             // would change the effect.
-            ParticleSystem.ParticleSystemManager.particleSystems[2].AddParticle(
+            ParticleSystemManager.particleSystems[2].AddParticle(
                 this.Position + AURA_OFFSET + auraRandom, auraVelocity);
             base.Update(gameTime);
         }

@@ -9,7 +9,6 @@ namespace AvatarGalaxy
     using com.dreamwagon.axe;
 
     using TechCraftEngine;
-    using TechCraftEngine.TextureAtlas;
     using TechCraftEngine.WorldEngine;
 
 
@@ -123,10 +122,10 @@ namespace AvatarGalaxy
 
             // One fire particle per torch every frame, so flame density follows frame rate rather
             // than elapsed time.
-            ParticleSystemManager.particleSystems[(int)ParticleSystems.Fire].AddParticle(torch1Position + TORCH_FIRE_OFFSET, Constants.Vec3Zero);
-            ParticleSystemManager.particleSystems[(int)ParticleSystems.Fire].AddParticle(torch2Position + TORCH_FIRE_OFFSET, Constants.Vec3Zero);
-            ParticleSystemManager.particleSystems[(int)ParticleSystems.Fire].AddParticle(torch3Position + TORCH_FIRE_OFFSET, Constants.Vec3Zero);
-            ParticleSystemManager.particleSystems[(int)ParticleSystems.Fire].AddParticle(torch4Position + TORCH_FIRE_OFFSET, Constants.Vec3Zero);
+            ParticleSystemManager.particleSystems[(int)ParticleSystemType.TorchFire].AddParticle(torch1Position + TORCH_FIRE_OFFSET, Constants.Vec3Zero);
+            ParticleSystemManager.particleSystems[(int)ParticleSystemType.TorchFire].AddParticle(torch2Position + TORCH_FIRE_OFFSET, Constants.Vec3Zero);
+            ParticleSystemManager.particleSystems[(int)ParticleSystemType.TorchFire].AddParticle(torch3Position + TORCH_FIRE_OFFSET, Constants.Vec3Zero);
+            ParticleSystemManager.particleSystems[(int)ParticleSystemType.TorchFire].AddParticle(torch4Position + TORCH_FIRE_OFFSET, Constants.Vec3Zero);
 
             // Milliseconds is the component of the elapsed TimeSpan, not its total; a frame longer
             // than a second adds only the part below 1000.

@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 
 
-using com.obmefen.grengine.savable.content;
 
 namespace AvatarGalaxy
 {

@@ -5,9 +5,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
-using TechCraft;
-using TechCraft.Input;
-using TechCraft.Graphics;
 
 namespace AvatarGalaxy
 {

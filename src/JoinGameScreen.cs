@@ -102,7 +102,7 @@ namespace AvatarGalaxy
             }
             catch (Exception)
             {
-                messageScreen = new OkScreen("Unable to join game.",Fonts.DialogFont,OkScreen.PopupType.None);
+                messageScreen = new OkScreen("Unable to join game.",Fonts.DialogFont,0);
                 ScreenManager.RemoveAllScreens();
                 GalaxyGame.getInstance().onlinePlay = false;
 

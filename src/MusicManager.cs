@@ -77,12 +77,12 @@ namespace AvatarGalaxy
             CurrentMusicInstance.IsLooped = true;
 
             Music.Add((int)SongType.Intro, HiddenTemple);
-            Music.Add((int)SongType.Draven, EsterWinds);
-            Music.Add((int)SongType.Amon, Bundtling);
-            Music.Add((int)SongType.Unen, SpectralManor);
-            Music.Add((int)SongType.Ulen, DistantLands);
-            Music.Add((int)SongType.Telleu, SuperKukicha);
-            Music.Add((int)SongType.VictoryMusic, VictoryMusic);
+            Music.Add((int)SongType.Home, EsterWinds);
+            Music.Add((int)SongType.Cronus, Bundtling);
+            Music.Add((int)SongType.Nusku, SpectralManor);
+            Music.Add((int)SongType.Antum, DistantLands);
+            Music.Add((int)SongType.GameOver, SuperKukicha);
+            Music.Add((int)SongType.RelicAquired, VictoryMusic);
 
             currentSong = SongType.Intro;
 		}
@@ -158,7 +158,7 @@ namespace AvatarGalaxy
 
             playingVictory = true;
             //play music after
-            Music[(int)SongType.VictoryMusic].Play();
+            Music[(int)SongType.RelicAquired].Play();
 
             RelicAcquiredDelayTween.Reset();
         }

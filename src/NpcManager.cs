@@ -3,9 +3,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.GamerServices;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework.Content;
-using TechCraft;
-using TechCraft.Input;
-using Axe;
 
 namespace AvatarGalaxy
 {

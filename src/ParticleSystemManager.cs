@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using TechCraftEngine.WorldEngine;
 using TechCraftEngine.Particles;
-using TechCraftEngine.Helpers;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace AvatarGalaxy

@@ -10,14 +10,6 @@ using Microsoft.Xna.Framework.Storage;
 namespace AvatarGalaxy
 {
     /// <summary>
-    /// Pause menu mode: the base list, or the relic viewer that takes over input and drawing.
-    /// </summary>
-    public enum PauseMenuState
-    {
-        BaseMenu,
-        Relics
-    }
-    /// <summary>
     /// In-game pause overlay; it fades in a darkened backdrop and routes input according to
     /// pauseMenuState.
     /// </summary>
@@ -307,10 +299,10 @@ namespace AvatarGalaxy
                || InputManager.IsActionTriggered(InputManager.Action.CursorLeft))
             {
                 AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
-                // Up increases the index and wraps past HeartBurst to 0; this assumes relic types
-                // run from 0 to HeartBurst.
+                // Up increases the index and wraps past the last relic (5) to 0; this assumes relic types
+                // run from 0 to 5.
                 relicScreen.selectedRelic++;
-                relicScreen.selectedRelic = (relicScreen.selectedRelic > (int)GalaxyGame.RelicType.HeartBurst) ? 0 : relicScreen.selectedRelic;
+                relicScreen.selectedRelic = (relicScreen.selectedRelic > 5) ? 0 : relicScreen.selectedRelic;
             }
             #endregion
             #region Down
@@ -319,7 +311,7 @@ namespace AvatarGalaxy
             {
                 AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
                 relicScreen.selectedRelic--;
-                relicScreen.selectedRelic = (relicScreen.selectedRelic < 0) ? (int)GalaxyGame.RelicType.HeartBurst : relicScreen.selectedRelic;
+                relicScreen.selectedRelic = (relicScreen.selectedRelic < 0) ? 5 : relicScreen.selectedRelic;
             }
             #endregion
         }

@@ -75,7 +75,7 @@ namespace AvatarGalaxy
 
             // All nine particles share one random offset and velocity.
             for (int i = 0; i < 9; i++)
-                ParticleSystemManager.particleSystems[(int)ParticleSystems.Ether].AddParticle(Position + etherOffset + etherRandom, this.etherVelocity);
+                ParticleSystemManager.particleSystems[(int)ParticleSystemType.EnemyEther].AddParticle(Position + etherOffset + etherRandom, this.etherVelocity);
 
             base.Kill();
         }
@@ -87,7 +87,7 @@ namespace AvatarGalaxy
                 // Jitter of -0.15 to 0.15 on x and z around the feet.
                 this.snowRandom.X = (rnd.Next(7) - 3.0f) * 0.05f;
                 this.snowRandom.Z = (rnd.Next(7) - 3.0f) * 0.05f;
-                ParticleSystemManager.particleSystems[(int)ParticleSystems.Snow].AddParticle(Position + SNOW_OFFSET + snowRandom, Vector3.Zero);
+                ParticleSystemManager.particleSystems[(int)ParticleSystemType.Snow].AddParticle(Position + SNOW_OFFSET + snowRandom, Vector3.Zero);
 
                 this.pitchTween.Update(gameTime);
                 if (this.pitchTween.IsComplete())

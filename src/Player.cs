@@ -186,7 +186,7 @@ namespace AvatarGalaxy
             uninteruptableAnimations.Add((int)PlayerAnimationType.Throw, throwTween);
             // The frag channel shares the fragTween field, so ResetTweens and Update act on this
             // same entry.
-            uninteruptableAnimations.Add((int)PlayerAnimationType.Frag, fragTween);
+            uninteruptableAnimations.Add((int)PlayerAnimationType.Faint, fragTween);
             uninteruptableAnimations.Add((int)PlayerAnimationType.Jump, frag);
             flyRunAnimationTween = new Tween(0f, 1f, Player.throwTriggerTime);
             basicEffect = new BasicEffect(GalaxyGame.getInstance().GraphicsDevice);
@@ -439,7 +439,7 @@ namespace AvatarGalaxy
             // Every 0.6 the run animations are rewound, so the running loop restarts in step.
             if (flyRunAnimationTween.IsComplete())
             {
-                getAnimations()[(int)PlayerAnimationType.Run2].CurrentPosition = TimeSpan.Zero;
+                getAnimations()[(int)PlayerAnimationType.Fly].CurrentPosition = TimeSpan.Zero;
                 getAnimations()[(int)PlayerAnimationType.Run].CurrentPosition = TimeSpan.Zero;
                 flyRunAnimationTween.Reset();
             }
@@ -525,7 +525,7 @@ namespace AvatarGalaxy
                 }
                 else if (InputManager.IsGamePadBTriggered())
                 {
-                    if (GalaxyGame.getInstance().progressData.acquiredIceOrb)
+                    if (GalaxyGame.getInstance().progressData.acquiredFireOrb)
                     {
                         if (this.currentEquipState == PlayerEquipState.FireOrb)
                         {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using com.obmefen.axe.NetworkUtils;
 using Microsoft.Xna.Framework;
 using TechCraftEngine.WorldEngine;
 

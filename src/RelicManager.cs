@@ -24,22 +24,22 @@ namespace AvatarGalaxy
         {
             List<Relic> ee = new List<Relic>();
             ee.Add(hammer);
-            planetRelics.Add((int)LevelManager.PlanetType.Birthstone,ee);
+            planetRelics.Add((int)PlanetType.HomeWorld,ee);
 
             List<Relic> ff = new List<Relic>();
             ff.Add(heart);
             ff.Add(iceOrb);
-            planetRelics.Add((int)LevelManager.PlanetType.Ice, ff);
+            planetRelics.Add((int)PlanetType.Cronus, ff);
            
                       
             List<Relic> gg = new List<Relic>();
             gg.Add(wings);
             gg.Add(fireOrb);
-            planetRelics.Add((int)LevelManager.PlanetType.Fire,gg);
+            planetRelics.Add((int)PlanetType.Nusku,gg);
 
             List<Relic> hh = new List<Relic>();
             hh.Add(tablet);
-            planetRelics.Add((int)LevelManager.PlanetType.Sky, hh);
+            planetRelics.Add((int)PlanetType.Antum, hh);
 
         }
 

@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Avatar;
 using com.obmefen.axe;
 #endregion
 
@@ -181,7 +180,7 @@ namespace AvatarGalaxy
 
                 // Only transitioning or active screens take input or cover the screens below.
                 // Hidden screens are still updated.
-                if (screen.ScreenState == ScreenState.Transition ||
+                if (screen.ScreenState == ScreenState.TransitionOn ||
                     screen.ScreenState == ScreenState.Active)
                 {
 

@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Axe.Drawing3d;
 using Microsoft.Xna.Framework.Storage;
 using System.Xml.Serialization;
 

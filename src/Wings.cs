@@ -47,7 +47,7 @@ namespace AvatarGalaxy
             auraVelocity.Y = (rnd.Next(10)) * 0.05f;
             auraVelocity.Z = (rnd.Next(10)) * 0.05f;
             // One aura particle is added every update, whether or not the relic is still active.
-            ParticleSystemManager.particleSystems[(int)ParticleSystemManager.ParticleId.Aura].
+            ParticleSystemManager.particleSystems[(int)ParticleSystemType.Aura].
                 AddParticle(Position + Wings.AURA_OFFSET + auraRandom, auraVelocity);
 
             base.Update(gameTime);

@@ -1,0 +1,14 @@
+namespace AvatarGalaxy
+{
+    /// <summary>
+    /// Holds the Scientist avatar appearance as raw bytes. The table is a blank placeholder of the
+    /// length JimmyDescription has.
+    /// </summary>
+    public class ScientistDescription
+    {
+        public static byte[] getDescription()
+        {
+            return new byte[1021];
+        }
+    }
+}
