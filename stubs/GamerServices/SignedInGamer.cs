@@ -18,7 +18,10 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         public static event EventHandler<SignedInEventArgs> SignedIn;
 
+        // Never raised: the one profile stays signed in while the game runs.
+#pragma warning disable CS0067
         public static event EventHandler<SignedOutEventArgs> SignedOut;
+#pragma warning restore CS0067
 
         internal static void RaiseSignedIn(SignedInGamer gamer)
         {
@@ -26,15 +29,6 @@ namespace Microsoft.Xna.Framework.GamerServices
             if (handler != null)
             {
                 handler(null, new SignedInEventArgs(gamer));
-            }
-        }
-
-        internal static void RaiseSignedOut(SignedInGamer gamer)
-        {
-            EventHandler<SignedOutEventArgs> handler = SignedOut;
-            if (handler != null)
-            {
-                handler(null, new SignedOutEventArgs(gamer));
             }
         }
     }
