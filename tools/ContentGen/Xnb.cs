@@ -4,8 +4,14 @@ using System.IO;
 
 static class Xnb
 {
-    /// <summary>Writes contentDir/assetName.xnb with the given type readers (version 0 each) and the primary object.</summary>
+    /// <summary>Writes contentDir/assetName.xnb (assetName uses '/') with the given type readers (version 0 each) and the primary object.</summary>
     public static void Write(string contentDir, string assetName, string[] typeReaders, Action<BinaryWriter> writeObject)
+    {
+        Write(contentDir, assetName, typeReaders, 0, writeObject);
+    }
+
+    /// <summary>As above, for an object followed by sharedResources shared resources (writeObject writes both).</summary>
+    public static void Write(string contentDir, string assetName, string[] typeReaders, int sharedResources, Action<BinaryWriter> writeObject)
     {
         var body = new MemoryStream();
         using (var w = new BinaryWriter(body))
@@ -16,7 +22,7 @@ static class Xnb
                 w.Write(reader);
                 w.Write(0);
             }
-            w.Write7BitEncodedInt(0);
+            w.Write7BitEncodedInt(sharedResources);
             w.Write7BitEncodedInt(1);
             writeObject(w);
         }
