@@ -35,7 +35,7 @@ namespace AvatarGalaxy
         Exception gameFailure;
         IntPtr pad;
 
-        public GalaxyGame Game { get { return GalaxyGame.getInstance(); } }
+        public GalaxyGame Game { get; private set; }
 
         Harness() : base(null)
         {
@@ -48,8 +48,9 @@ namespace AvatarGalaxy
             {
                 try
                 {
-                    GalaxyGame.getInstance().Components.Add(this);
-                    Program.Main(new string[0]);
+                    Game = GalaxyGame.getInstance();
+                    Game.Components.Add(this);
+                    typeof(GalaxyGame).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
                 }
                 catch (Exception e)
                 {
@@ -125,7 +126,7 @@ namespace AvatarGalaxy
             DateTime end = DateTime.Now.AddSeconds(seconds);
             while (!Exited && DateTime.Now < end)
             {
-                if (Game.gameManager != null && Do(condition))
+                if (Game != null && Game.gameManager != null && Do(condition))
                 {
                     return;
                 }
