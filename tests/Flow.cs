@@ -37,7 +37,10 @@ namespace AvatarGalaxy
             h.Tap(Buttons.A);
         }
 
-        /// <summary>From the title or the main menu: Play, then A on the save prompt, into play.</summary>
+        /// <summary>
+        /// From the title or the main menu: Play, then A on the save prompt, into play; waits out
+        /// the input delay that follows a menu.
+        /// </summary>
         public static void ToGamePlay(this Harness h)
         {
             if (h.State() == GameState.Paused)
@@ -52,6 +55,7 @@ namespace AvatarGalaxy
                 h.Tap(Buttons.A);
             }
             h.Until(() => h.Game.gameManager.gameState == GameState.GamePlay);
+            h.Frames(25);
         }
     }
 }

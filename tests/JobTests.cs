@@ -6,6 +6,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using TechCraftEngine.WorldEngine;
+using com.obmefen.axe;
 using Xunit;
 using Xunit.Abstractions;
 using Xunit.Sdk;
@@ -37,6 +38,72 @@ namespace AvatarGalaxy
         {
             h.Do(() => { Me.Position = position; Me.Velocity = Vector3.Zero; });
             h.Frames(20);
+        }
+
+        static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
+        }
+
+        Npc HomeNpc<T>()
+        {
+            return h.Do(() => Field<NpcManager>(AssetLibrary.homePlanet, "npcManager").OfType<T>().Cast<Npc>().First());
+        }
+
+        /// <summary>Stands in the relic's collect box and waits for the relic screen it opens.</summary>
+        void Collect(Relic relic)
+        {
+            Bound3f box = h.Do(() => relic.collectBox);
+            Teleport(new Vector3((box.l + box.r) / 2, box.b - 0.5f, (box.n + box.f) / 2));
+            h.Until(() => h.Game.mainMenuScreen.pauseMenuScreen.pauseMenuState == PauseMenuState.Relics);
+            h.Frames(40);
+            h.Tap(Buttons.B);
+            h.Until(() => h.Game.mainMenuScreen.pauseMenuScreen.pauseMenuState == PauseMenuState.BaseMenu);
+            h.ToGamePlay();
+        }
+
+        /// <summary>At the laptop's platform: A opens the terminal, the D-pad picks the planet, A confirms.</summary>
+        void UseLaptop(PlanetType planet)
+        {
+            Npc laptop = HomeNpc<Laptop>();
+            if (h.Do(() => laptop.dialogState) != DialogState.Active)
+            {
+                Teleport(new Vector3(52.9f, 25, 46.5f));
+                Assert.Equal(DialogState.Available, h.Do(() => laptop.dialogState));
+                h.Tap(Buttons.A);
+                h.Until(() => laptop.dialogState == DialogState.Active);
+            }
+            while (h.Do(() => Field<PlanetType>(laptop, "selectedPlanet")) != planet)
+            {
+                h.Tap(Buttons.DPadUp);
+            }
+            h.Tap(Buttons.A);
+        }
+
+        void Arrive(Planet planet)
+        {
+            h.Until(() => h.Game.gameManager.currentPlanet == planet, 10);
+            h.Until(() => Me.Velocity.Y == 0 && Me.Position.Y < 39, 20);
+        }
+
+        void ReturnHome()
+        {
+            h.Tap(Buttons.Start);
+            h.Choose(h.Game.mainMenuScreen.pauseMenuScreen, 0);
+            Arrive(AssetLibrary.homePlanet);
+        }
+
+        /// <summary>Waits for the planet's enemies to hurt the player standing among them.</summary>
+        void HurtBy(Planet planet, Func<Enemy, Vector3> standAt)
+        {
+            byte health = h.Do(() => Me.Health);
+            h.Until(() =>
+            {
+                Enemy enemy = planet.enemies.First(e => e.isActive);
+                Me.Position = standAt(enemy);
+                Me.Velocity = Vector3.Zero;
+                return Me.Health < health;
+            }, 30);
         }
 
         [Fact]
@@ -146,7 +213,7 @@ namespace AvatarGalaxy
         public void T08_NpcOffersAAndPagesThroughItsLines()
         {
             h.ToGamePlay();
-            Npc riley = h.Do(() => ((NpcManager)typeof(HomePlanet).GetField("npcManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(AssetLibrary.homePlanet)).OfType<Riley>().First());
+            Npc riley = HomeNpc<Riley>();
             Teleport(h.Do(() => riley.Position + new Vector3(1, 0, 0)));
             Assert.Equal(DialogState.Available, h.Do(() => riley.dialogState));
             h.Tap(Buttons.A);
@@ -185,6 +252,205 @@ namespace AvatarGalaxy
             h.Until(() => Me.fragged, 30);
             h.Until(() => !Me.fragged && Me.Health == Player.MAX_HEALTH, 30);
             h.Until(() => AssetLibrary.homePlanet.startPositions.Any(p => p.X == Me.Position.X && p.Z == Me.Position.Z) && Me.Position.Y == 10, 30);
+        }
+            [Fact]
+        public void T11_WalkingIntoARelicCollectsItWithTheFanfareAndTheRelicScreen()
+        {
+            h.ToGamePlay();
+            Relic hammer = h.Game.gameManager.relicManager.hammer;
+            Bound3f box = h.Do(() => hammer.collectBox);
+            Teleport(new Vector3((box.l + box.r) / 2, box.b - 0.5f, (box.n + box.f) / 2));
+            PauseMenuScreen pause = h.Game.mainMenuScreen.pauseMenuScreen;
+            h.Until(() => pause.pauseMenuState == PauseMenuState.Relics);
+            Assert.True(h.Do(() => h.Game.progressData.acquiredHammer && !hammer.isActive));
+            Assert.Equal(GameState.Paused, h.State());
+            Assert.Equal(0, h.Do(() => pause.relicScreen.selectedRelic));
+            Assert.True(h.Do(() => Field<bool>(h.Game.musicManager, "playingVictory")));
+            h.Frames(40);
+            h.Tap(Buttons.B);
+            Assert.Equal(PauseMenuState.BaseMenu, h.Do(() => pause.pauseMenuState));
+
+            h.Tap(Buttons.Start);
+            h.Choose(pause, 1);
+            Assert.Equal(PauseMenuState.Relics, h.Do(() => pause.pauseMenuState));
+            h.Frames(2);
+            Assert.Equal(new[] { true, false, false, false, false, false }, h.Do(() => pause.relicScreen.relicsAcquired.ToArray()));
+            h.Frames(40);
+            h.Tap(Buttons.B);
+            Assert.Equal(GameState.GamePlay, h.State());
+        }
+
+        [Fact]
+        public void T12_HammerShowsWhereTheBlockGoesAndBuildsOnTheStairs()
+        {
+            h.ToGamePlay();
+            Teleport(new Vector3(47.5f, 15, 21.5f));
+            h.Tap(Buttons.Y);
+            Assert.Equal(PlayerEquipState.Build, h.Do(() => Me.currentEquipState));
+            h.Until(() => Me.builder.blockInBuildableArea);
+            Vector3 cell = h.Do(() => Me.builder.blockPrevious);
+            Assert.Equal(BlockType.Air, h.Do(() => AssetLibrary.homePlanet.world.BlockAtPoint(cell)));
+            h.Tap(Buttons.Y);
+            Assert.Equal(BlockType.SimpleBuild, h.Do(() => AssetLibrary.homePlanet.world.BlockAtPoint(cell)));
+            Assert.Contains(h.Do(() => h.Game.levelSaveData.homeBlocks), b => b.Position == cell);
+            h.Tap(Buttons.LeftShoulder);
+            Assert.Equal(PlayerEquipState.None, h.Do(() => Me.currentEquipState));
+        }
+
+        [Fact]
+        public void T13_PauseMenuRestrictsOnlinePlayInTheTrialAndBGoesBack()
+        {
+            h.ToGamePlay();
+            h.Tap(Buttons.Start);
+            PauseMenuScreen pause = h.Game.mainMenuScreen.pauseMenuScreen;
+            Assert.Same(pause, h.Top());
+            Assert.Equal(6, h.Do(() => pause.MenuEntries.Count));
+            h.Choose(pause, 2);
+            Assert.Same(ScreenConstants.screenMap[Screens.DemoOnlinePlayRestricted], h.Top());
+            h.Tap(Buttons.A);
+            h.Until(() => h.Game.screenManager.GetScreens().Last() == pause);
+            h.Tap(Buttons.B);
+            Assert.Equal(GameState.GamePlay, h.State());
+        }
+
+        [Fact]
+        public void T14_ExitGameNoGoesBackToThePauseMenu()
+        {
+            h.ToGamePlay();
+            h.Tap(Buttons.Start);
+            PauseMenuScreen pause = h.Game.mainMenuScreen.pauseMenuScreen;
+            h.Choose(pause, 5);
+            Assert.IsType<ExitConfirmScreen>(h.Top());
+            h.Tap(Buttons.B);
+            h.Until(() => h.Game.screenManager.GetScreens().Last() == pause);
+            h.Tap(Buttons.B);
+            Assert.Equal(GameState.GamePlay, h.State());
+        }
+
+        [Fact]
+        public void T15_SettingsStepTheMusicVolumeShowTheControlsAndFlipTheAxes()
+        {
+            h.ToGamePlay();
+            h.Tap(Buttons.Start);
+            h.Choose(h.Game.mainMenuScreen.pauseMenuScreen, 3);
+            GlobalOptionsScreen options = Assert.IsType<GlobalOptionsScreen>(h.Top());
+            int step = h.Do(() => h.Game.musicManager.Step);
+            h.Choose(options, 0);
+            Assert.Equal((step + 1) % 11, h.Do(() => h.Game.musicManager.Step));
+            h.Until(() => Math.Abs(MusicManager.CurrentMusicInstance.Volume - 0.05f * h.Game.musicManager.Step) < 0.001f);
+            h.Choose(options, 1);
+            Assert.IsType<ControlsScreen>(h.Top());
+            h.Tap(Buttons.B);
+            h.Until(() => h.Game.screenManager.GetScreens().Last() == options);
+            h.Choose(options, 2);
+            Assert.Equal(-1, h.Do(() => Settings.yControl));
+            h.Tap(Buttons.A);
+            Assert.Equal(1, h.Do(() => Settings.yControl));
+            h.Tap(Buttons.B);
+            h.Until(() => h.Game.screenManager.GetScreens().Last() is PauseMenuScreen);
+
+            h.Choose(h.Game.mainMenuScreen.pauseMenuScreen, 4);
+            Assert.IsType<CreditScreen>(h.Top());
+            h.Tap(Buttons.B);
+            h.Until(() => h.Game.screenManager.GetScreens().Last() is PauseMenuScreen);
+            h.Tap(Buttons.B);
+        }
+
+        [Fact]
+        public void T16_GetFullVersionIsAnsweredUnpaid()
+        {
+            h.ToGamePlay();
+            h.Tap(Buttons.Start);
+            h.Tap(Buttons.Y);
+            Assert.True(h.Do(() => Guide.IsTrialMode));
+            Assert.IsType<PauseMenuScreen>(h.Top());
+            h.Tap(Buttons.B);
+        }
+
+        [Fact]
+        public void T17_LaptopInTheTrialKeepsTransportDisabled()
+        {
+            h.ToGamePlay();
+            UseLaptop(PlanetType.Cronus);
+            h.Frames(120);
+            Assert.Same(AssetLibrary.homePlanet, h.Do(() => h.Game.gameManager.currentPlanet));
+            UseLaptop(PlanetType.HomeWorld);
+            Assert.False(h.Do(() => Me.inDialog));
+        }
+
+        [Fact]
+        public void T18_LaptopTakesThePlayerToCronusWhereHeartsShowAndPenguinsHurt()
+        {
+            h.ToGamePlay();
+            h.Do(() => Guide.SimulateTrialMode = false);
+            UseLaptop(PlanetType.Cronus);
+            Assert.True(h.Do(() => h.Game.gameManager.transitionManager.pendingTransition));
+            Arrive(AssetLibrary.cronusPlanet);
+            h.Until(() => h.Game.musicManager.currentSong == SongType.Cronus);
+            HurtBy(AssetLibrary.cronusPlanet, e => e.Position);
+            Collect(h.Game.gameManager.relicManager.heart);
+            Assert.Equal(40, h.Do(() => Player.MAX_HEALTH));
+            Collect(h.Game.gameManager.relicManager.iceOrb);
+        }
+
+        [Fact]
+        public void T19_ThrownOrbHomesInOnAnEnemyAndKillsIt()
+        {
+            Planet cronus = AssetLibrary.cronusPlanet;
+            Assert.Same(cronus, h.Do(() => h.Game.gameManager.currentPlanet));
+            h.Tap(Buttons.X);
+            Assert.Equal(PlayerEquipState.IceOrb, h.Do(() => Me.currentEquipState));
+            Enemy penguin = h.Do(() => cronus.enemies.First(e => e.isActive));
+            h.Until(() =>
+            {
+                Me.Position = penguin.Position + new Vector3(0, 0, 3);
+                Me.AvatarYaw = 0;
+                return true;
+            });
+            h.Tap(Buttons.X);
+            h.Until(() =>
+            {
+                Me.Position = penguin.Position + new Vector3(0, 0, 3);
+                return !penguin.isActive;
+            }, 10);
+        }
+
+        [Fact]
+        public void T20_NuskuEyeballsShootAndTheFireOrbTakesB()
+        {
+            ReturnHome();
+            UseLaptop(PlanetType.Nusku);
+            Arrive(AssetLibrary.nuskuPlanet);
+            h.Until(() => h.Game.musicManager.currentSong == SongType.Nusku);
+            HurtBy(AssetLibrary.nuskuPlanet, e => e.Position + new Vector3(4, -1, 0));
+            Collect(h.Game.gameManager.relicManager.wings);
+            Collect(h.Game.gameManager.relicManager.fireOrb);
+            h.Tap(Buttons.B);
+            Assert.Equal(PlayerEquipState.FireOrb, h.Do(() => Me.currentEquipState));
+        }
+
+        [Fact]
+        public void T21_AntumSharksThrowSkullsAndLosingTheHeartsFaints()
+        {
+            ReturnHome();
+            UseLaptop(PlanetType.Antum);
+            Arrive(AssetLibrary.antumPlanet);
+            h.Until(() => h.Game.musicManager.currentSong == SongType.Antum);
+            h.Do(() => Me.Health = 10);
+            HurtBy(AssetLibrary.antumPlanet, e => e.Position + new Vector3(6, 0, 0));
+            h.Until(() => Me.fragged, 10);
+            h.Until(() => !Me.fragged && Me.Health == Player.MAX_HEALTH, 30);
+            Assert.Same(AssetLibrary.antumPlanet, h.Do(() => h.Game.gameManager.currentPlanet));
+            Collect(h.Game.gameManager.relicManager.tablet);
+        }
+
+        [Fact]
+        public void T22_ReturningHomeWithAllRelicsPlaysTheEndingTheme()
+        {
+            Assert.True(h.Do(() => h.Game.AllRelicsFound()));
+            ReturnHome();
+            h.Until(() => h.Game.musicManager.currentSong == SongType.GameOver);
+            h.Do(() => Guide.SimulateTrialMode = true);
         }
     }
 }

@@ -96,13 +96,13 @@ static class Animations
             Turn(ShoulderRight, 0.7, 0.5f, 0),
         });
 
-        Clip(contentDir, "Avatar/throw", "throw", 0.6, new List<Key>
+        Clip(contentDir, "Avatar/throw", "throw", 1.0, new List<Key>
         {
             Turn(ShoulderRight, 0, -0.6f, 0),
-            Turn(ShoulderRight, 0.15, -1.2f, 0),
-            Turn(ShoulderRight, 0.3, 0.6f, 0),
-            Turn(ShoulderRight, 0.4, 1.4f, 0),
-            Turn(ShoulderRight, 0.5, 0.4f, 0),
+            Turn(ShoulderRight, 0.3, -1.2f, 0),
+            Turn(ShoulderRight, 0.55, 0.6f, 0),
+            Turn(ShoulderRight, 0.65, 1.4f, 0),
+            Turn(ShoulderRight, 0.85, 0.4f, 0),
         });
     }
 
