@@ -2,6 +2,7 @@
 // on the game thread between frames, and presses a virtual SDL gamepad on PlayerIndex.One.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -33,7 +34,7 @@ namespace AvatarGalaxy
         readonly ConcurrentQueue<Action> actions = new ConcurrentQueue<Action>();
         long frame;
         Exception gameFailure;
-        IntPtr pad;
+        readonly List<IntPtr> pads = new List<IntPtr>();
 
         public GalaxyGame Game { get; private set; }
 
@@ -61,10 +62,13 @@ namespace AvatarGalaxy
             thread.IsBackground = true;
             thread.Start();
             Until(() => Game.gameManager != null, 120);
-            Do(AttachPad);
+            AttachPad();
         }
 
         public bool Exited { get; private set; }
+
+        /// <summary>What stopped the game thread, if it failed.</summary>
+        public Exception Failure { get { return gameFailure; } }
 
         public override void Update(GameTime gameTime)
         {
@@ -147,7 +151,13 @@ namespace AvatarGalaxy
             return NativeLibrary.GetExport(lib, name);
         }
 
-        void AttachPad()
+        /// <summary>Plugs in another virtual pad; the first is PlayerIndex.One, the next Two.</summary>
+        public int AttachPad()
+        {
+            return Do(() => AttachPadNow());
+        }
+
+        int AttachPadNow()
         {
             int index = ((delegate* unmanaged<int, int, int, int, int>)Sdl("SDL_JoystickAttachVirtual"))(2, 6, 15, 0);
             Guid guid = ((delegate* unmanaged<int, Guid>)Sdl("SDL_JoystickGetDeviceGUID"))(index);
@@ -165,28 +175,36 @@ namespace AvatarGalaxy
             IntPtr utf8 = Marshal.StringToCoTaskMemUTF8(mapping);
             ((delegate* unmanaged<IntPtr, int>)Sdl("SDL_GameControllerAddMapping"))(utf8);
             Marshal.FreeCoTaskMem(utf8);
-            pad = ((delegate* unmanaged<int, IntPtr>)Sdl("SDL_JoystickOpen"))(index);
+            pads.Add(((delegate* unmanaged<int, IntPtr>)Sdl("SDL_JoystickOpen"))(index));
+            return pads.Count - 1;
         }
 
-        public void Set(Buttons button, bool down)
+        public void Set(Buttons button, bool down, int pad = 0)
         {
             int i = Array.IndexOf(buttons, button);
-            Do(() => ((delegate* unmanaged<IntPtr, int, byte, int>)Sdl("SDL_JoystickSetVirtualButton"))(pad, i, (byte)(down ? 1 : 0)));
+            Do(() => ((delegate* unmanaged<IntPtr, int, byte, int>)Sdl("SDL_JoystickSetVirtualButton"))(pads[pad], i, (byte)(down ? 1 : 0)));
         }
 
         /// <summary>Sets an axis: 0-3 the sticks (x right, y up, -1..1), 4-5 the triggers (0..1).</summary>
         public void Axis(int axis, float value)
         {
             float sdlValue = axis == 1 || axis == 3 ? -value : value;
-            Do(() => ((delegate* unmanaged<IntPtr, int, short, int>)Sdl("SDL_JoystickSetVirtualAxis"))(pad, axis, (short)(sdlValue * 32767)));
+            Do(() => ((delegate* unmanaged<IntPtr, int, short, int>)Sdl("SDL_JoystickSetVirtualAxis"))(pads[0], axis, (short)(sdlValue * 32767)));
+        }
+
+        /// <summary>Gives the game window the input focus back (another copy's window takes it when it opens).</summary>
+        public void Focus()
+        {
+            Do(() => ((delegate* unmanaged<IntPtr, int>)Sdl("SDL_SetWindowInputFocus"))(Game.Window.Handle));
+            Until(() => Game.IsActive, 10);
         }
 
         /// <summary>Presses and releases a button, a few frames each, so edge-triggered input sees it once.</summary>
-        public void Tap(Buttons button)
+        public void Tap(Buttons button, int pad = 0)
         {
-            Set(button, true);
+            Set(button, true, pad);
             Frames(4);
-            Set(button, false);
+            Set(button, false, pad);
             Frames(4);
         }
         #endregion

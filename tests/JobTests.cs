@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Diagnostics;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
@@ -10,6 +13,8 @@ using com.obmefen.axe;
 using Xunit;
 using Xunit.Abstractions;
 using Xunit.Sdk;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace AvatarGalaxy
 {
@@ -33,65 +38,6 @@ namespace AvatarGalaxy
         Harness h = Harness.Instance;
 
         Player Me { get { return h.Game.controllingPlayer; } }
-
-        void Teleport(Vector3 position)
-        {
-            h.Do(() => { Me.Position = position; Me.Velocity = Vector3.Zero; });
-            h.Frames(20);
-        }
-
-        static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
-        }
-
-        Npc HomeNpc<T>()
-        {
-            return h.Do(() => Field<NpcManager>(AssetLibrary.homePlanet, "npcManager").OfType<T>().Cast<Npc>().First());
-        }
-
-        /// <summary>Stands in the relic's collect box and waits for the relic screen it opens.</summary>
-        void Collect(Relic relic)
-        {
-            Bound3f box = h.Do(() => relic.collectBox);
-            Teleport(new Vector3((box.l + box.r) / 2, box.b - 0.5f, (box.n + box.f) / 2));
-            h.Until(() => h.Game.mainMenuScreen.pauseMenuScreen.pauseMenuState == PauseMenuState.Relics);
-            h.Frames(40);
-            h.Tap(Buttons.B);
-            h.Until(() => h.Game.mainMenuScreen.pauseMenuScreen.pauseMenuState == PauseMenuState.BaseMenu);
-            h.ToGamePlay();
-        }
-
-        /// <summary>At the laptop's platform: A opens the terminal, the D-pad picks the planet, A confirms.</summary>
-        void UseLaptop(PlanetType planet)
-        {
-            Npc laptop = HomeNpc<Laptop>();
-            if (h.Do(() => laptop.dialogState) != DialogState.Active)
-            {
-                Teleport(new Vector3(52.9f, 25, 46.5f));
-                Assert.Equal(DialogState.Available, h.Do(() => laptop.dialogState));
-                h.Tap(Buttons.A);
-                h.Until(() => laptop.dialogState == DialogState.Active);
-            }
-            while (h.Do(() => Field<PlanetType>(laptop, "selectedPlanet")) != planet)
-            {
-                h.Tap(Buttons.DPadUp);
-            }
-            h.Tap(Buttons.A);
-        }
-
-        void Arrive(Planet planet)
-        {
-            h.Until(() => h.Game.gameManager.currentPlanet == planet, 10);
-            h.Until(() => Me.Velocity.Y == 0 && Me.Position.Y < 39, 20);
-        }
-
-        void ReturnHome()
-        {
-            h.Tap(Buttons.Start);
-            h.Choose(h.Game.mainMenuScreen.pauseMenuScreen, 0);
-            Arrive(AssetLibrary.homePlanet);
-        }
 
         /// <summary>Waits for the planet's enemies to hurt the player standing among them.</summary>
         void HurtBy(Planet planet, Func<Enemy, Vector3> standAt)
@@ -205,7 +151,7 @@ namespace AvatarGalaxy
             h.ToGamePlay();
             BlockCoin coin = h.Do(() => AssetLibrary.homePlanet.blockCoins.First(c => c.Position.Y == 10.5f));
             int score = h.Do(() => h.Game.progressData.Score);
-            Teleport(new Vector3(coin.Position.X, 10, coin.Position.Z));
+            h.Teleport(new Vector3(coin.Position.X, 10, coin.Position.Z));
             Assert.Equal(score + coin.Value, h.Do(() => h.Game.progressData.Score));
         }
 
@@ -213,8 +159,8 @@ namespace AvatarGalaxy
         public void T08_NpcOffersAAndPagesThroughItsLines()
         {
             h.ToGamePlay();
-            Npc riley = HomeNpc<Riley>();
-            Teleport(h.Do(() => riley.Position + new Vector3(1, 0, 0)));
+            Npc riley = h.HomeNpc<Riley>();
+            h.Teleport(h.Do(() => riley.Position + new Vector3(1, 0, 0)));
             Assert.Equal(DialogState.Available, h.Do(() => riley.dialogState));
             h.Tap(Buttons.A);
             Assert.True(h.Do(() => Me.inDialog));
@@ -226,7 +172,7 @@ namespace AvatarGalaxy
             }
             h.Tap(Buttons.A);
             Assert.False(h.Do(() => Me.inDialog));
-            Teleport(new Vector3(30, 10, 30));
+            h.Teleport(new Vector3(30, 10, 30));
         }
 
         [Fact]
@@ -248,7 +194,7 @@ namespace AvatarGalaxy
         public void T10_FallingOffTheWorldFaintsAndRespawns()
         {
             h.ToGamePlay();
-            Teleport(new Vector3(120, 20, 126.5f));
+            h.Teleport(new Vector3(120, 20, 126.5f));
             h.Until(() => Me.fragged, 30);
             h.Until(() => !Me.fragged && Me.Health == Player.MAX_HEALTH, 30);
             h.Until(() => AssetLibrary.homePlanet.startPositions.Any(p => p.X == Me.Position.X && p.Z == Me.Position.Z) && Me.Position.Y == 10, 30);
@@ -259,13 +205,13 @@ namespace AvatarGalaxy
             h.ToGamePlay();
             Relic hammer = h.Game.gameManager.relicManager.hammer;
             Bound3f box = h.Do(() => hammer.collectBox);
-            Teleport(new Vector3((box.l + box.r) / 2, box.b - 0.5f, (box.n + box.f) / 2));
+            h.Teleport(new Vector3((box.l + box.r) / 2, box.b - 0.5f, (box.n + box.f) / 2));
             PauseMenuScreen pause = h.Game.mainMenuScreen.pauseMenuScreen;
             h.Until(() => pause.pauseMenuState == PauseMenuState.Relics);
             Assert.True(h.Do(() => h.Game.progressData.acquiredHammer && !hammer.isActive));
             Assert.Equal(GameState.Paused, h.State());
             Assert.Equal(0, h.Do(() => pause.relicScreen.selectedRelic));
-            Assert.True(h.Do(() => Field<bool>(h.Game.musicManager, "playingVictory")));
+            Assert.True(h.Do(() => Flow.Field<bool>(h.Game.musicManager, "playingVictory")));
             h.Frames(40);
             h.Tap(Buttons.B);
             Assert.Equal(PauseMenuState.BaseMenu, h.Do(() => pause.pauseMenuState));
@@ -284,13 +230,12 @@ namespace AvatarGalaxy
         public void T12_HammerShowsWhereTheBlockGoesAndBuildsOnTheStairs()
         {
             h.ToGamePlay();
-            Teleport(new Vector3(47.5f, 15, 21.5f));
+            h.Teleport(new Vector3(47.5f, 15, 21.5f));
             h.Tap(Buttons.Y);
             Assert.Equal(PlayerEquipState.Build, h.Do(() => Me.currentEquipState));
             h.Until(() => Me.builder.blockInBuildableArea);
-            Vector3 cell = h.Do(() => Me.builder.blockPrevious);
-            Assert.Equal(BlockType.Air, h.Do(() => AssetLibrary.homePlanet.world.BlockAtPoint(cell)));
-            h.Tap(Buttons.Y);
+            Assert.Equal(BlockType.Air, h.Do(() => AssetLibrary.homePlanet.world.BlockAtPoint(Me.builder.blockPrevious)));
+            Vector3 cell = h.Build();
             Assert.Equal(BlockType.SimpleBuild, h.Do(() => AssetLibrary.homePlanet.world.BlockAtPoint(cell)));
             Assert.Contains(h.Do(() => h.Game.levelSaveData.homeBlocks), b => b.Position == cell);
             h.Tap(Buttons.LeftShoulder);
@@ -371,10 +316,10 @@ namespace AvatarGalaxy
         public void T17_LaptopInTheTrialKeepsTransportDisabled()
         {
             h.ToGamePlay();
-            UseLaptop(PlanetType.Cronus);
+            h.UseLaptop(PlanetType.Cronus);
             h.Frames(120);
             Assert.Same(AssetLibrary.homePlanet, h.Do(() => h.Game.gameManager.currentPlanet));
-            UseLaptop(PlanetType.HomeWorld);
+            h.UseLaptop(PlanetType.HomeWorld);
             Assert.False(h.Do(() => Me.inDialog));
         }
 
@@ -383,14 +328,14 @@ namespace AvatarGalaxy
         {
             h.ToGamePlay();
             h.Do(() => Guide.SimulateTrialMode = false);
-            UseLaptop(PlanetType.Cronus);
+            h.UseLaptop(PlanetType.Cronus);
             Assert.True(h.Do(() => h.Game.gameManager.transitionManager.pendingTransition));
-            Arrive(AssetLibrary.cronusPlanet);
+            h.Arrive(AssetLibrary.cronusPlanet);
             h.Until(() => h.Game.musicManager.currentSong == SongType.Cronus);
             HurtBy(AssetLibrary.cronusPlanet, e => e.Position);
-            Collect(h.Game.gameManager.relicManager.heart);
+            h.Collect(h.Game.gameManager.relicManager.heart);
             Assert.Equal(40, h.Do(() => Player.MAX_HEALTH));
-            Collect(h.Game.gameManager.relicManager.iceOrb);
+            h.Collect(h.Game.gameManager.relicManager.iceOrb);
         }
 
         [Fact]
@@ -418,13 +363,13 @@ namespace AvatarGalaxy
         [Fact]
         public void T20_NuskuEyeballsShootAndTheFireOrbTakesB()
         {
-            ReturnHome();
-            UseLaptop(PlanetType.Nusku);
-            Arrive(AssetLibrary.nuskuPlanet);
+            h.ReturnHome();
+            h.UseLaptop(PlanetType.Nusku);
+            h.Arrive(AssetLibrary.nuskuPlanet);
             h.Until(() => h.Game.musicManager.currentSong == SongType.Nusku);
             HurtBy(AssetLibrary.nuskuPlanet, e => e.Position + new Vector3(4, -1, 0));
-            Collect(h.Game.gameManager.relicManager.wings);
-            Collect(h.Game.gameManager.relicManager.fireOrb);
+            h.Collect(h.Game.gameManager.relicManager.wings);
+            h.Collect(h.Game.gameManager.relicManager.fireOrb);
             h.Tap(Buttons.B);
             Assert.Equal(PlayerEquipState.FireOrb, h.Do(() => Me.currentEquipState));
         }
@@ -432,24 +377,68 @@ namespace AvatarGalaxy
         [Fact]
         public void T21_AntumSharksThrowSkullsAndLosingTheHeartsFaints()
         {
-            ReturnHome();
-            UseLaptop(PlanetType.Antum);
-            Arrive(AssetLibrary.antumPlanet);
+            h.ReturnHome();
+            h.UseLaptop(PlanetType.Antum);
+            h.Arrive(AssetLibrary.antumPlanet);
             h.Until(() => h.Game.musicManager.currentSong == SongType.Antum);
             h.Do(() => Me.Health = 10);
             HurtBy(AssetLibrary.antumPlanet, e => e.Position + new Vector3(6, 0, 0));
             h.Until(() => Me.fragged, 10);
             h.Until(() => !Me.fragged && Me.Health == Player.MAX_HEALTH, 30);
             Assert.Same(AssetLibrary.antumPlanet, h.Do(() => h.Game.gameManager.currentPlanet));
-            Collect(h.Game.gameManager.relicManager.tablet);
+            h.Collect(h.Game.gameManager.relicManager.tablet);
         }
 
         [Fact]
         public void T22_ReturningHomeWithAllRelicsPlaysTheEndingTheme()
         {
             Assert.True(h.Do(() => h.Game.AllRelicsFound()));
-            ReturnHome();
+            h.ReturnHome();
             h.Until(() => h.Game.musicManager.currentSong == SongType.GameOver);
+            h.Do(() => Guide.SimulateTrialMode = true);
+        }
+
+        [Fact]
+        public void T23_OnlineASecondCopyJoinsMovesBuildsAndSeesTheHostEndTheSession()
+        {
+            h.ToGamePlay();
+            h.Do(() => Guide.SimulateTrialMode = false);
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Environment.SetEnvironmentVariable("SESSION_PORT", ((IPEndPoint)probe.LocalEndpoint).Port.ToString());
+            probe.Stop();
+            string me = h.Do(() => Me.gamer.Gamertag);
+            Environment.SetEnvironmentVariable("HOST_GAMERTAG", me);
+
+            h.Tap(Buttons.Start);
+            h.Choose(h.Game.mainMenuScreen.pauseMenuScreen, 2);
+            MultiPlayerSelectScreen online = Assert.IsType<MultiPlayerSelectScreen>(h.Top());
+            h.Choose(online, 0);
+            h.Choose(Assert.IsType<HostGameScreen>(h.Top()), 1);
+            Assert.NotNull(h.Do(() => h.Game.networkSession));
+            h.ToGamePlay();
+            int blocks = h.Do(() => h.Game.levelSaveData.homeBlocks.Count);
+
+            using (Process peer = Peer.Start("JoinSession", Path.Combine(Harness.StorageRoot, "peer"), "Peer"))
+            {
+                h.Until(() => h.Game.gameManager.notifications.notifications.Any(n => n.message.ToString() == "Peer" + NotifyQueue.join), 60);
+                h.Until(() => h.Game.players.ContainsKey("Peer") && h.Game.players["Peer"].avatarRenderer != null, 30);
+                Vector3 seen = h.Do(() => h.Game.players["Peer"].Position);
+                h.Until(() => Vector3.Distance(h.Game.players["Peer"].Position, seen) > 1, 60);
+                h.Until(() => h.Game.levelSaveData.homeBlocks.Count == blocks + 2, 60);
+                Assert.All(h.Do(() => h.Game.levelSaveData.homeBlocks.Skip(blocks).Select(b => AssetLibrary.homePlanet.world.BlockAtPoint(b.Position)).ToList()), t => Assert.Equal(BlockType.SimpleBuild, t));
+
+                h.Focus();
+                h.Tap(Buttons.Start);
+                h.Choose(h.Game.mainMenuScreen.pauseMenuScreen, 2);
+                online = Assert.IsType<MultiPlayerSelectScreen>(h.Top());
+                h.Choose(online, 0);
+                Assert.Null(h.Do(() => h.Game.networkSession));
+                string output = peer.StandardOutput.ReadToEnd();
+                peer.WaitForExit();
+                Assert.Contains("SCRIPT OK", output);
+            }
+            h.ToGamePlay();
             h.Do(() => Guide.SimulateTrialMode = true);
         }
     }

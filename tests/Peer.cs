@@ -14,7 +14,7 @@ namespace AvatarGalaxy
         {
             try
             {
-                typeof(Scripts).GetMethod(args[0], BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, null);
+                typeof(Scripts).GetMethod(args[0], BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
                 Console.WriteLine("SCRIPT OK");
                 return 0;
             }
@@ -28,6 +28,7 @@ namespace AvatarGalaxy
         /// <summary>Starts a script in a new process with the given settings; returns the process.</summary>
         public static Process Start(string script, string storageRoot, string gamertag)
         {
+            Directory.CreateDirectory(storageRoot);
             ProcessStartInfo info = new ProcessStartInfo("dotnet", "exec \"" + Assembly.GetExecutingAssembly().Location + "\" " + script);
             info.Environment["STORAGE_ROOT"] = storageRoot;
             info.Environment["GAMERTAG"] = gamertag;

@@ -1,33 +1,128 @@
-// The scripts that Peer runs in a second copy of the game.
+// The scripts that Peer runs in a second copy of the game, each against its own fresh start.
 using System;
-using System.Threading;
+using System.Linq;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
+using TechCraftEngine.WorldEngine;
 
 namespace AvatarGalaxy
 {
     static class Scripts
     {
-        static void Smoke()
+        static Harness h { get { return Harness.Instance; } }
+
+        static void Check(bool condition, string what)
         {
-            Harness.Instance.ToMainMenu();
+            if (!condition)
+            {
+                throw new Exception("Check failed: " + what);
+            }
         }
 
-        static void Dev()
+        /// <summary>Start on a pad with no profile shows the notice, which A on that pad closes.</summary>
+        static void NoProfile()
         {
-            Harness h = Harness.Instance;
-            h.ToGamePlay();
-            Console.WriteLine("in play " + h.Do(() => h.Game.controllingPlayer.Position));
-            h.Do(() => { h.Game.progressData.acquiredHammer = true; h.Game.controllingPlayer.Position = new Vector3(47.5f, 15, 21.5f); h.Game.controllingPlayer.AvatarYaw = MathHelper.Pi; });
-            h.Frames(60);
-            h.Tap(Buttons.Y);
-            for (int i = 0; i < 20; i++)
+            h.Until(() => h.Game.gameManager.gameState == GameState.PressStart, 60);
+            int padTwo = h.AttachPad();
+            h.Tap(Buttons.Start, padTwo);
+            h.Until(() => h.Game.screenManager.GetScreens().Last() == ScreenConstants.screenMap[Screens.GamerRequiredOkScreen]);
+            h.Tap(Buttons.A, padTwo);
+            h.Until(() => h.Game.screenManager.GetScreens().Last() == h.Game.mainMenuScreen);
+            Check(h.State() == GameState.PressStart, "still on the title");
+        }
+
+        /// <summary>Quit on the main menu ends the program.</summary>
+        static void Quit()
+        {
+            h.ToMainMenu();
+            while (h.Do(() => h.Game.mainMenuScreen.selectedEntry) != 3)
             {
-                h.Frames(10);
-                Console.WriteLine(h.Do(() => { var p = h.Game.controllingPlayer; var c = h.Game.gameManager.cameraManager.getCurrentCamera(); return p.Position + " eq " + p.currentEquipState + " prev " + p.builder.blockPrevious + " ok " + p.builder.blockInBuildableArea + " cam " + c.Position + " dir " + c.Direction + " yaw " + c.Yaw; }));
+                h.Tap(Buttons.DPadDown);
             }
-            h.Do(() => { var gd = h.Game.GraphicsDevice; var data = new Color[1280*720]; gd.GetBackBufferData(data); var t = new Microsoft.Xna.Framework.Graphics.Texture2D(gd, 1280, 720); t.SetData(data); using (var f = System.IO.File.Create("/tmp/coord/dev2.png")) t.SaveAsPng(f, 1280, 720); });
-            Console.WriteLine("SHOT"); Thread.Sleep(4000);
+            h.Set(Buttons.A, true);
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!h.Exited && DateTime.Now < end)
+            {
+                System.Threading.Thread.Sleep(50);
+            }
+            Check(h.Exited && h.Failure == null, "the game ended cleanly: " + h.Failure);
+        }
+
+        /// <summary>A new game: the hammer, a block on the stairs, then Exit Game, Yes.</summary>
+        static void CollectBuildAndExit()
+        {
+            h.ToGamePlay();
+            h.Collect(h.Game.gameManager.relicManager.hammer);
+            Vector3 cell = h.Build();
+            Check(h.Do(() => AssetLibrary.homePlanet.world.BlockAtPoint(cell)) == BlockType.SimpleBuild, "built");
+            Console.WriteLine("BUILT " + cell.X + " " + cell.Y + " " + cell.Z);
+            h.Tap(Buttons.Start);
+            h.Choose(h.Game.mainMenuScreen.pauseMenuScreen, 5);
+            h.Set(Buttons.A, true);
+            ExitConfirmScreen confirm = (ExitConfirmScreen)ScreenConstants.screenMap[Screens.ExitConfirm];
+            DateTime end = DateTime.Now.AddSeconds(20);
+            bool savingShown = false;
+            while (!h.Exited && DateTime.Now < end)
+            {
+                savingShown |= confirm.acceptedExitSavePending;
+                System.Threading.Thread.Sleep(5);
+            }
+            Check(savingShown, "Saving shown");
+            Check(h.Exited && h.Failure == null, "the game ended cleanly: " + h.Failure);
+        }
+
+        /// <summary>A later start from that save: the hammer stays collected and the block is back.</summary>
+        static void ContinueFromSave()
+        {
+            h.ToGamePlay();
+            Check(h.Do(() => h.Game.progressData.acquiredHammer && !h.Game.gameManager.relicManager.hammer.isActive), "hammer owned");
+            Vector3[] cells = h.Do(() => h.Game.levelSaveData.homeBlocks.Select(b => b.Position).ToArray());
+            Check(cells.Length == 1, "one saved block");
+            Check(h.Do(() => AssetLibrary.homePlanet.world.BlockAtPoint(cells[0])) == BlockType.SimpleBuild, "block back in the world");
+        }
+
+        /// <summary>Play with a save that can't be read shows the failure screen; A goes back to the menu.</summary>
+        static void UnreadableSave()
+        {
+            h.ToMainMenu();
+            h.Choose(h.Game.mainMenuScreen, 0);
+            h.Until(() => h.Game.screenManager.GetScreens().Last() is InitSaveFailedScreen);
+            Check(h.State() == GameState.MainMenu, "not in play");
+            h.Tap(Buttons.A);
+            h.Until(() => h.Game.screenManager.GetScreens().Last() == h.Game.mainMenuScreen);
+        }
+
+        /// <summary>
+        /// Behind the trial check: pause, Network Options, Join Game, the host's session; then
+        /// walk and build, and wait for the host to end the session.
+        /// </summary>
+        static void JoinSession()
+        {
+            h.ToGamePlay();
+            h.Do(() => Guide.SimulateTrialMode = false);
+            h.Collect(h.Game.gameManager.relicManager.hammer);
+            h.Tap(Buttons.Start);
+            h.Choose(h.Game.mainMenuScreen.pauseMenuScreen, 2);
+            h.Until(() => h.Game.screenManager.GetScreens().Last() is MultiPlayerSelectScreen);
+            h.Choose((MenuScreen)h.Top(), 1);
+            h.Until(() => h.Game.screenManager.GetScreens().Last() is JoinGameScreen);
+            h.Tap(Buttons.A);
+            h.Until(() => h.Game.onlinePlay && h.Game.networkSession != null);
+            h.ToGamePlay();
+            string host = Environment.GetEnvironmentVariable("HOST_GAMERTAG");
+            h.Until(() => h.Game.players.ContainsKey(host) && h.Game.players[host].avatarRenderer != null, 30);
+            Console.WriteLine("JOINED");
+
+            h.Teleport(new Vector3(40, 10, 30));
+            h.Axis(1, 1);
+            h.Frames(40);
+            h.Axis(1, 0);
+            h.Build();
+            h.Build();
+            Console.WriteLine("BUILT");
+            h.Until(() => h.Game.gameManager.notifications.notifications.Any(n => n.message.ToString().Contains("Session ended by Host!")), 60);
+            Check(h.Do(() => h.Game.networkSession == null && !h.Game.players.ContainsKey(host)), "session over");
         }
     }
 }
