@@ -63,6 +63,7 @@ namespace AvatarGalaxy
             thread.Start();
             Until(() => Game.gameManager != null, 120);
             AttachPad();
+            Focus();
         }
 
         public bool Exited { get; private set; }
@@ -199,9 +200,16 @@ namespace AvatarGalaxy
             Until(() => Game.IsActive, 10);
         }
 
-        /// <summary>Presses and releases a button, a few frames each, so edge-triggered input sees it once.</summary>
+        /// <summary>
+        /// Presses and releases a button, a few frames each, so edge-triggered input sees it once;
+        /// menus take input only in the focused window, so it takes the focus first.
+        /// </summary>
         public void Tap(Buttons button, int pad = 0)
         {
+            if (!Do(() => Game.IsActive))
+            {
+                Focus();
+            }
             Set(button, true, pad);
             Frames(4);
             Set(button, false, pad);

@@ -200,6 +200,14 @@ namespace AvatarGalaxy
             h.Until(() => AssetLibrary.homePlanet.startPositions.Any(p => p.X == Me.Position.X && p.Z == Me.Position.Z) && Me.Position.Y == 10, 30);
         }
             [Fact]
+        public void T10a_YWithoutTheHammerEquipsNothing()
+        {
+            h.ToGamePlay();
+            h.Tap(Buttons.Y);
+            Assert.Equal(PlayerEquipState.None, h.Do(() => Me.currentEquipState));
+        }
+
+        [Fact]
         public void T11_WalkingIntoARelicCollectsItWithTheFanfareAndTheRelicScreen()
         {
             h.ToGamePlay();
@@ -222,6 +230,10 @@ namespace AvatarGalaxy
             h.Frames(2);
             Assert.Equal(new[] { true, false, false, false, false, false }, h.Do(() => pause.relicScreen.relicsAcquired.ToArray()));
             h.Frames(40);
+            h.Tap(Buttons.DPadDown);
+            Assert.Equal(5, h.Do(() => pause.relicScreen.selectedRelic));
+            h.Tap(Buttons.DPadUp);
+            Assert.Equal(0, h.Do(() => pause.relicScreen.selectedRelic));
             h.Tap(Buttons.B);
             Assert.Equal(GameState.GamePlay, h.State());
         }
@@ -238,6 +250,13 @@ namespace AvatarGalaxy
             Vector3 cell = h.Build();
             Assert.Equal(BlockType.SimpleBuild, h.Do(() => AssetLibrary.homePlanet.world.BlockAtPoint(cell)));
             Assert.Contains(h.Do(() => h.Game.levelSaveData.homeBlocks), b => b.Position == cell);
+
+            int built = h.Do(() => h.Game.levelSaveData.homeBlocks.Count);
+            h.Teleport(new Vector3(30.5f, 10, 30.5f));
+            Assert.False(h.Do(() => Me.builder.blockInBuildableArea));
+            h.Tap(Buttons.Y);
+            h.Frames(60);
+            Assert.Equal(built, h.Do(() => h.Game.levelSaveData.homeBlocks.Count));
             h.Tap(Buttons.LeftShoulder);
             Assert.Equal(PlayerEquipState.None, h.Do(() => Me.currentEquipState));
         }
@@ -279,10 +298,15 @@ namespace AvatarGalaxy
             h.Tap(Buttons.Start);
             h.Choose(h.Game.mainMenuScreen.pauseMenuScreen, 3);
             GlobalOptionsScreen options = Assert.IsType<GlobalOptionsScreen>(h.Top());
-            int step = h.Do(() => h.Game.musicManager.Step);
+            h.Do(() => h.Game.musicManager.Step = 9);
             h.Choose(options, 0);
-            Assert.Equal((step + 1) % 11, h.Do(() => h.Game.musicManager.Step));
-            h.Until(() => Math.Abs(MusicManager.CurrentMusicInstance.Volume - 0.05f * h.Game.musicManager.Step) < 0.001f);
+            Assert.Equal(10, h.Do(() => h.Game.musicManager.Step));
+            h.Until(() => Math.Abs(MusicManager.CurrentMusicInstance.Volume - 0.5f) < 0.001f);
+            h.Tap(Buttons.A);
+            Assert.Equal(0, h.Do(() => h.Game.musicManager.Step));
+            h.Until(() => MusicManager.CurrentMusicInstance.Volume == 0);
+            h.Do(() => h.Game.musicManager.Step = 7);
+            h.Tap(Buttons.A);
             h.Choose(options, 1);
             Assert.IsType<ControlsScreen>(h.Top());
             h.Tap(Buttons.B);
@@ -319,8 +343,9 @@ namespace AvatarGalaxy
             h.UseLaptop(PlanetType.Cronus);
             h.Frames(120);
             Assert.Same(AssetLibrary.homePlanet, h.Do(() => h.Game.gameManager.currentPlanet));
-            h.UseLaptop(PlanetType.HomeWorld);
+            h.Tap(Buttons.Y);
             Assert.False(h.Do(() => Me.inDialog));
+            Assert.True(h.Do(() => Guide.IsTrialMode));
         }
 
         [Fact]
@@ -381,7 +406,7 @@ namespace AvatarGalaxy
             h.UseLaptop(PlanetType.Antum);
             h.Arrive(AssetLibrary.antumPlanet);
             h.Until(() => h.Game.musicManager.currentSong == SongType.Antum);
-            h.Do(() => Me.Health = 10);
+            h.Do(() => Me.Health = 5);
             HurtBy(AssetLibrary.antumPlanet, e => e.Position + new Vector3(6, 0, 0));
             h.Until(() => Me.fragged, 10);
             h.Until(() => !Me.fragged && Me.Health == Player.MAX_HEALTH, 30);
@@ -417,16 +442,28 @@ namespace AvatarGalaxy
             h.Choose(Assert.IsType<HostGameScreen>(h.Top()), 1);
             Assert.NotNull(h.Do(() => h.Game.networkSession));
             h.ToGamePlay();
-            int blocks = h.Do(() => h.Game.levelSaveData.homeBlocks.Count);
 
             using (Process peer = Peer.Start("JoinSession", Path.Combine(Harness.StorageRoot, "peer"), "Peer"))
             {
                 h.Until(() => h.Game.gameManager.notifications.notifications.Any(n => n.message.ToString() == "Peer" + NotifyQueue.join), 60);
                 h.Until(() => h.Game.players.ContainsKey("Peer") && h.Game.players["Peer"].avatarRenderer != null, 30);
                 Vector3 seen = h.Do(() => h.Game.players["Peer"].Position);
+                peer.StandardInput.WriteLine("GO");
                 h.Until(() => Vector3.Distance(h.Game.players["Peer"].Position, seen) > 1, 60);
-                h.Until(() => h.Game.levelSaveData.homeBlocks.Count == blocks + 2, 60);
-                Assert.All(h.Do(() => h.Game.levelSaveData.homeBlocks.Skip(blocks).Select(b => AssetLibrary.homePlanet.world.BlockAtPoint(b.Position)).ToList()), t => Assert.Equal(BlockType.SimpleBuild, t));
+                string output = "";
+                for (int built = 0; built < 2; )
+                {
+                    string read = peer.StandardOutput.ReadLine();
+                    Assert.True(read != null, "the second copy stopped:\n" + output);
+                    output += read + "\n";
+                    string[] line = read.Split(' ');
+                    if (line[0] == "BUILT")
+                    {
+                        Vector3 cell = new Vector3(float.Parse(line[1]), float.Parse(line[2]), float.Parse(line[3]));
+                        h.Until(() => AssetLibrary.homePlanet.world.BlockAtPoint(cell) == BlockType.SimpleBuild, 10);
+                        built++;
+                    }
+                }
 
                 h.Focus();
                 h.Tap(Buttons.Start);
@@ -434,7 +471,7 @@ namespace AvatarGalaxy
                 online = Assert.IsType<MultiPlayerSelectScreen>(h.Top());
                 h.Choose(online, 0);
                 Assert.Null(h.Do(() => h.Game.networkSession));
-                string output = peer.StandardOutput.ReadToEnd();
+                output += peer.StandardOutput.ReadToEnd();
                 peer.WaitForExit();
                 Assert.Contains("SCRIPT OK", output);
             }

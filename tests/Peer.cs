@@ -33,6 +33,7 @@ namespace AvatarGalaxy
             info.Environment["STORAGE_ROOT"] = storageRoot;
             info.Environment["GAMERTAG"] = gamertag;
             info.RedirectStandardOutput = true;
+            info.RedirectStandardInput = true;
             info.UseShellExecute = false;
             return Process.Start(info);
         }

@@ -94,8 +94,9 @@ namespace AvatarGalaxy
         }
 
         /// <summary>
-        /// Behind the trial check: pause, Network Options, Join Game, the host's session; then
-        /// walk and build, and wait for the host to end the session.
+        /// Behind the trial check: pause, Network Options, Join Game, the host's session; then,
+        /// when the host says so on standard input, walk and build, and wait for the host to end
+        /// the session.
         /// </summary>
         static void JoinSession()
         {
@@ -113,14 +114,17 @@ namespace AvatarGalaxy
             string host = Environment.GetEnvironmentVariable("HOST_GAMERTAG");
             h.Until(() => h.Game.players.ContainsKey(host) && h.Game.players[host].avatarRenderer != null, 30);
             Console.WriteLine("JOINED");
+            Console.ReadLine();
 
             h.Teleport(new Vector3(40, 10, 30));
             h.Axis(1, 1);
             h.Frames(40);
             h.Axis(1, 0);
-            h.Build();
-            h.Build();
-            Console.WriteLine("BUILT");
+            for (int i = 0; i < 2; i++)
+            {
+                Vector3 cell = h.Build();
+                Console.WriteLine("BUILT " + cell.X + " " + cell.Y + " " + cell.Z);
+            }
             h.Until(() => h.Game.gameManager.notifications.notifications.Any(n => n.message.ToString().Contains("Session ended by Host!")), 60);
             Check(h.Do(() => h.Game.networkSession == null && !h.Game.players.ContainsKey(host)), "session over");
         }
