@@ -465,7 +465,6 @@ namespace AvatarGalaxy
                     }
                 }
 
-                h.Focus();
                 h.Tap(Buttons.Start);
                 h.Choose(h.Game.mainMenuScreen.pauseMenuScreen, 2);
                 online = Assert.IsType<MultiPlayerSelectScreen>(h.Top());
