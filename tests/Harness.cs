@@ -36,7 +36,7 @@ namespace AvatarGalaxy
         Exception gameFailure;
         readonly List<IntPtr> pads = new List<IntPtr>();
 
-        public GalaxyGame Game { get; private set; }
+        public new GalaxyGame Game { get; private set; }
 
         Harness() : base(null)
         {
