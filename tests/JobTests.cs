@@ -424,7 +424,7 @@ namespace AvatarGalaxy
         }
 
         [Fact]
-        public void T23_OnlineASecondCopyJoinsMovesBuildsAndSeesTheHostEndTheSession()
+        public void T23_OnlineTwoCopiesSeeEachOtherMoveAndBuildUntilTheHostEndsTheSession()
         {
             h.ToGamePlay();
             h.Do(() => Guide.SimulateTrialMode = false);
@@ -463,6 +463,19 @@ namespace AvatarGalaxy
                         h.Until(() => AssetLibrary.homePlanet.world.BlockAtPoint(cell) == BlockType.SimpleBuild, 10);
                         built++;
                     }
+                }
+
+                if (!h.Do(() => h.Game.progressData.acquiredHammer))
+                {
+                    h.Collect(h.Game.gameManager.relicManager.hammer);
+                }
+                Vector3 mine = h.Build();
+                peer.StandardInput.WriteLine("BLOCK " + mine.X + " " + mine.Y + " " + mine.Z);
+                while (output.IndexOf("SAW") < 0)
+                {
+                    string read = peer.StandardOutput.ReadLine();
+                    Assert.True(read != null, "the second copy stopped:\n" + output);
+                    output += read + "\n";
                 }
 
                 h.Tap(Buttons.Start);

@@ -95,8 +95,8 @@ namespace AvatarGalaxy
 
         /// <summary>
         /// Behind the trial check: pause, Network Options, Join Game, the host's session; then,
-        /// when the host says so on standard input, walk and build, and wait for the host to end
-        /// the session.
+        /// when the host says so on standard input, walk and build; see the host's block and
+        /// avatar on the stairs, and wait for the host to end the session.
         /// </summary>
         static void JoinSession()
         {
@@ -125,6 +125,11 @@ namespace AvatarGalaxy
                 Vector3 cell = h.Build();
                 Console.WriteLine("BUILT " + cell.X + " " + cell.Y + " " + cell.Z);
             }
+            string[] block = Console.ReadLine().Split(' ');
+            Vector3 hostCell = new Vector3(float.Parse(block[1]), float.Parse(block[2]), float.Parse(block[3]));
+            h.Until(() => AssetLibrary.homePlanet.world.BlockAtPoint(hostCell) == BlockType.SimpleBuild, 30);
+            h.Until(() => Vector3.Distance(h.Game.players[host].Position, new Vector3(47.5f, 15, 21.5f)) < 1.5f, 30);
+            Console.WriteLine("SAW");
             h.Until(() => h.Game.gameManager.notifications.notifications.Any(n => n.message.ToString().Contains("Session ended by Host!")), 60);
             Check(h.Do(() => h.Game.networkSession == null && !h.Game.players.ContainsKey(host)), "session over");
         }
