@@ -98,10 +98,10 @@ namespace com.obmefen.axe
                     return IsGamePadDPadDownTriggered() || IsGamePadLeftStickDownTriggered();
                 case Action.CursorLeft:
                     return Triggered(gamePadState.DPad.Left, lastGamePadState.DPad.Left)
-                        || (gamePadState.ThumbSticks.Left.X < -Threshold && !(lastGamePadState.ThumbSticks.Left.X < -Threshold));
+                        || Pushed(-gamePadState.ThumbSticks.Left.X, -lastGamePadState.ThumbSticks.Left.X);
                 case Action.CursorRight:
                     return Triggered(gamePadState.DPad.Right, lastGamePadState.DPad.Right)
-                        || (gamePadState.ThumbSticks.Left.X > Threshold && !(lastGamePadState.ThumbSticks.Left.X > Threshold));
+                        || Pushed(gamePadState.ThumbSticks.Left.X, lastGamePadState.ThumbSticks.Left.X);
                 case Action.Ok:
                     return IsGamePadATriggered();
                 case Action.Back:
@@ -157,22 +157,28 @@ namespace com.obmefen.axe
 
         public static bool IsGamePadLeftStickUpTriggered()
         {
-            return gamePadState.ThumbSticks.Left.Y > Threshold && !(lastGamePadState.ThumbSticks.Left.Y > Threshold);
+            return Pushed(gamePadState.ThumbSticks.Left.Y, lastGamePadState.ThumbSticks.Left.Y);
         }
 
         public static bool IsGamePadLeftStickDownTriggered()
         {
-            return gamePadState.ThumbSticks.Left.Y < -Threshold && !(lastGamePadState.ThumbSticks.Left.Y < -Threshold);
+            return Pushed(-gamePadState.ThumbSticks.Left.Y, -lastGamePadState.ThumbSticks.Left.Y);
         }
 
         public static bool IsGamePadLeftTriggerTriggered()
         {
-            return gamePadState.Triggers.Left > Threshold && !(lastGamePadState.Triggers.Left > Threshold);
+            return Pushed(gamePadState.Triggers.Left, lastGamePadState.Triggers.Left);
         }
 
         private static bool Triggered(ButtonState now, ButtonState before)
         {
             return now == ButtonState.Pressed && before == ButtonState.Released;
+        }
+
+        /// <summary>An axis pushed past the threshold this frame and not last frame.</summary>
+        private static bool Pushed(float now, float before)
+        {
+            return now > Threshold && !(before > Threshold);
         }
     }
 }
