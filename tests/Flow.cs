@@ -1,4 +1,5 @@
 // Steps that bring the game to a place the way a player does, shared by the tests and scripts.
+using System;
 using System.Linq;
 using System.Reflection;
 using com.obmefen.axe;
@@ -17,6 +18,12 @@ namespace AvatarGalaxy
         public static GameScreen Top(this Harness h)
         {
             return h.Do(() => h.Game.screenManager.GetScreens().LastOrDefault());
+        }
+
+        /// <summary>Waits until the screen on top of the stack is the one asked for.</summary>
+        public static void UntilTop(this Harness h, Func<GameScreen, bool> isTop)
+        {
+            h.Until(() => isTop(h.Game.screenManager.GetScreens().LastOrDefault()));
         }
 
         /// <summary>Waits out the studio logo; from the title, Start brings the main menu.</summary>
@@ -54,7 +61,7 @@ namespace AvatarGalaxy
             {
                 h.ToMainMenu();
                 h.Choose(h.Do(() => h.Game.mainMenuScreen), 0);
-                h.Until(() => h.Game.screenManager.GetScreens().LastOrDefault() is InitSaveSuccessScreen);
+                h.UntilTop(s => s is InitSaveSuccessScreen);
                 h.Tap(Buttons.A);
             }
             h.Until(() => h.Game.gameManager.gameState == GameState.GamePlay);

@@ -145,11 +145,17 @@ namespace AvatarGalaxy
         static readonly Buttons[] buttons = { Buttons.A, Buttons.B, Buttons.X, Buttons.Y, Buttons.Back, Buttons.BigButton, Buttons.Start, Buttons.LeftStick, Buttons.RightStick, Buttons.LeftShoulder, Buttons.RightShoulder, Buttons.DPadUp, Buttons.DPadDown, Buttons.DPadLeft, Buttons.DPadRight };
         static readonly string[] axisNames = { "leftx", "lefty", "rightx", "righty", "lefttrigger", "righttrigger" };
 
+        static IntPtr sdlLibrary;
+
+        /// <summary>A function of the SDL library the game loaded (MonoGame's own copy where it ships one).</summary>
         static IntPtr Sdl(string name)
         {
-            string path = Path.Combine(AppContext.BaseDirectory, "runtimes", "linux-x64", "native", "libSDL2-2.0.so.0");
-            IntPtr lib = NativeLibrary.Load(File.Exists(path) ? path : "libSDL2-2.0.so.0");
-            return NativeLibrary.GetExport(lib, name);
+            if (sdlLibrary == IntPtr.Zero)
+            {
+                string path = Path.Combine(AppContext.BaseDirectory, "runtimes", "linux-x64", "native", "libSDL2-2.0.so.0");
+                sdlLibrary = NativeLibrary.Load(File.Exists(path) ? path : "libSDL2-2.0.so.0");
+            }
+            return NativeLibrary.GetExport(sdlLibrary, name);
         }
 
         /// <summary>Plugs in another virtual pad; the first is PlayerIndex.One, the next Two.</summary>

@@ -80,11 +80,11 @@ namespace AvatarGalaxy
             h.Choose(menu, 1);
             Assert.IsType<GlobalOptionsScreen>(h.Top());
             h.Tap(Buttons.B);
-            h.Until(() => h.Game.screenManager.GetScreens().Last() == menu);
+            h.UntilTop(s => s == menu);
             h.Choose(menu, 2);
             Assert.IsType<CreditScreen>(h.Top());
             h.Tap(Buttons.A);
-            h.Until(() => h.Game.screenManager.GetScreens().Last() == menu);
+            h.UntilTop(s => s == menu);
             h.Tap(Buttons.DPadUp);
             h.Tap(Buttons.DPadUp);
             Assert.Equal(0, h.Do(() => menu.selectedEntry));
@@ -95,7 +95,7 @@ namespace AvatarGalaxy
         {
             h.ToMainMenu();
             h.Choose(h.Game.mainMenuScreen, 0);
-            h.Until(() => h.Game.screenManager.GetScreens().Last() is InitSaveSuccessScreen);
+            h.UntilTop(s => s is InitSaveSuccessScreen);
             string container = Path.Combine(Harness.StorageRoot, "AvatarGalaxy");
             Assert.True(File.Exists(Path.Combine(container, "AvatarGalaxy.dat")));
             Assert.True(File.Exists(Path.Combine(container, "AvatarGalaxyLevel.dat")));
@@ -272,7 +272,7 @@ namespace AvatarGalaxy
             h.Choose(pause, 2);
             Assert.Same(ScreenConstants.screenMap[Screens.DemoOnlinePlayRestricted], h.Top());
             h.Tap(Buttons.A);
-            h.Until(() => h.Game.screenManager.GetScreens().Last() == pause);
+            h.UntilTop(s => s == pause);
             h.Tap(Buttons.B);
             Assert.Equal(GameState.GamePlay, h.State());
         }
@@ -286,7 +286,7 @@ namespace AvatarGalaxy
             h.Choose(pause, 5);
             Assert.IsType<ExitConfirmScreen>(h.Top());
             h.Tap(Buttons.B);
-            h.Until(() => h.Game.screenManager.GetScreens().Last() == pause);
+            h.UntilTop(s => s == pause);
             h.Tap(Buttons.B);
             Assert.Equal(GameState.GamePlay, h.State());
         }
@@ -310,18 +310,18 @@ namespace AvatarGalaxy
             h.Choose(options, 1);
             Assert.IsType<ControlsScreen>(h.Top());
             h.Tap(Buttons.B);
-            h.Until(() => h.Game.screenManager.GetScreens().Last() == options);
+            h.UntilTop(s => s == options);
             h.Choose(options, 2);
             Assert.Equal(-1, h.Do(() => Settings.yControl));
             h.Tap(Buttons.A);
             Assert.Equal(1, h.Do(() => Settings.yControl));
             h.Tap(Buttons.B);
-            h.Until(() => h.Game.screenManager.GetScreens().Last() is PauseMenuScreen);
+            h.UntilTop(s => s is PauseMenuScreen);
 
             h.Choose(h.Game.mainMenuScreen.pauseMenuScreen, 4);
             Assert.IsType<CreditScreen>(h.Top());
             h.Tap(Buttons.B);
-            h.Until(() => h.Game.screenManager.GetScreens().Last() is PauseMenuScreen);
+            h.UntilTop(s => s is PauseMenuScreen);
             h.Tap(Buttons.B);
         }
 

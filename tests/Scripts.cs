@@ -26,9 +26,9 @@ namespace AvatarGalaxy
             h.Until(() => h.Game.gameManager.gameState == GameState.PressStart, 60);
             int padTwo = h.AttachPad();
             h.Tap(Buttons.Start, padTwo);
-            h.Until(() => h.Game.screenManager.GetScreens().Last() == ScreenConstants.screenMap[Screens.GamerRequiredOkScreen]);
+            h.UntilTop(s => s == ScreenConstants.screenMap[Screens.GamerRequiredOkScreen]);
             h.Tap(Buttons.A, padTwo);
-            h.Until(() => h.Game.screenManager.GetScreens().Last() == h.Game.mainMenuScreen);
+            h.UntilTop(s => s == h.Game.mainMenuScreen);
             Check(h.State() == GameState.PressStart, "still on the title");
         }
 
@@ -87,10 +87,10 @@ namespace AvatarGalaxy
         {
             h.ToMainMenu();
             h.Choose(h.Game.mainMenuScreen, 0);
-            h.Until(() => h.Game.screenManager.GetScreens().Last() is InitSaveFailedScreen);
+            h.UntilTop(s => s is InitSaveFailedScreen);
             Check(h.State() == GameState.MainMenu, "not in play");
             h.Tap(Buttons.A);
-            h.Until(() => h.Game.screenManager.GetScreens().Last() == h.Game.mainMenuScreen);
+            h.UntilTop(s => s == h.Game.mainMenuScreen);
         }
 
         /// <summary>
@@ -105,9 +105,9 @@ namespace AvatarGalaxy
             h.Collect(h.Game.gameManager.relicManager.hammer);
             h.Tap(Buttons.Start);
             h.Choose(h.Game.mainMenuScreen.pauseMenuScreen, 2);
-            h.Until(() => h.Game.screenManager.GetScreens().Last() is MultiPlayerSelectScreen);
+            h.UntilTop(s => s is MultiPlayerSelectScreen);
             h.Choose((MenuScreen)h.Top(), 1);
-            h.Until(() => h.Game.screenManager.GetScreens().Last() is JoinGameScreen);
+            h.UntilTop(s => s is JoinGameScreen);
             h.Tap(Buttons.A);
             h.Until(() => h.Game.onlinePlay && h.Game.networkSession != null);
             h.ToGamePlay();
