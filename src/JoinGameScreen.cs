@@ -139,7 +139,7 @@ namespace AvatarGalaxy
                         l.Key = session.HostGamertag;
                         l.AvailableNetworkSession = session;
                         l.Name = session.HostGamertag + "  - " + session.CurrentGamerCount + " Gamers ";
-                        l.SubText = "   Ping: " + session.QualityOfService.AverageRoundtripTime.TotalMilliseconds + "s";
+                        l.SubText = "   Ping: " + session.QualityOfService.AverageRoundtripTime.TotalMilliseconds + "ms";
                         listItems.Add(l);
 
                     }

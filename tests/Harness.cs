@@ -147,13 +147,13 @@ namespace AvatarGalaxy
 
         static IntPtr sdlLibrary;
 
-        /// <summary>A function of the SDL library the game loaded (MonoGame's own copy where it ships one).</summary>
+        /// <summary>A function of the SDL library the game loaded: MonoGame's linux-x64 copy in an x64 process, else the system's.</summary>
         static IntPtr Sdl(string name)
         {
             if (sdlLibrary == IntPtr.Zero)
             {
                 string path = Path.Combine(AppContext.BaseDirectory, "runtimes", "linux-x64", "native", "libSDL2-2.0.so.0");
-                sdlLibrary = NativeLibrary.Load(File.Exists(path) ? path : "libSDL2-2.0.so.0");
+                sdlLibrary = NativeLibrary.Load(RuntimeInformation.ProcessArchitecture == Architecture.X64 && File.Exists(path) ? path : "libSDL2-2.0.so.0");
             }
             return NativeLibrary.GetExport(sdlLibrary, name);
         }
