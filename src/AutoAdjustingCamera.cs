@@ -300,8 +300,8 @@ namespace AvatarGalaxy
 
 
         /// <summary>
-        /// Returns true if the camera point, or any of up to 100 unit steps along Direction, hits a
-        /// non-air block.
+        /// Returns true if the camera point, or any of up to 100 unit steps from it toward the
+        /// player that stop short of the player, hits a non-air block.
         /// </summary>
         public bool blockBetween(Vector3 playerPosition, Vector3 cameraPosition, World blockWorld)
         {
@@ -313,12 +313,12 @@ namespace AvatarGalaxy
             {
                 checkCounter = 0;
                 betweenPosition = cameraPosition;
-                directionNorm = Direction;
+                directionNorm = playerPosition - cameraPosition;
                 directionNorm.Normalize();
                 // The first step happens before the loop, so the first point tested inside the
                 // loop is two units from the camera.
                 betweenPosition += directionNorm;
-                while (checkCounter < MAX_CHECKS)
+                while (checkCounter < MAX_CHECKS && checkCounter + 2 < Vector3.Distance(cameraPosition, playerPosition))
                 {
                     checkCounter++;
                     betweenPosition += directionNorm;

@@ -33,10 +33,9 @@ namespace AvatarGalaxy
 		public bool isActive = true;
 		public static float REGEN_TIME = 120000f;
 		/// <summary>
-		/// This counter is static, so all coins share it. Collecting any coin restarts the wait for
-		/// every coin that is already collected.
+		/// Each coin counts its own wait from the moment it is collected.
 		/// </summary>
-		public static float regenCounter = 0f;
+		public float regenCounter = 0f;
 		public static Vector3 COLLECT_PARTICLE_VELOCITY = new Vector3(.03f, .03f, .03f);
 		public static Random rnd = new Random();
 		

@@ -92,8 +92,8 @@ namespace AvatarGalaxy
             blockInBuildableArea = false;
             Direction = camera.Direction;
             Direction.Normalize();
-            // The ray is cast along -Direction from just above the camera position, and the cast
-            // reach of 128 also serves as the step limit.
+            // The ray is cast along -Direction from just above the camera position, and reaches
+            // 128 units.
             blockFound = getNonAirBlock2(planet.world, camera.Position + builderOffset, -Direction, 128, ref blockPrevious, ref blockSelected);
 
             // blockPrevious is the last air cell before the hit, so it is where the new block
@@ -205,9 +205,8 @@ namespace AvatarGalaxy
             plotterPoint.Z = pos.Z;
             bool isStillValid = true;
             bool result = false;
-            // Each step adds the full dir vector, not dir scaled by incrementAmt. incrementAmt
-            // only counts steps, so with limit 128 the loop runs about 12,800 steps of one unit
-            // each.
+            // Each step adds dir scaled by incrementAmt, and amountAccumulated counts the distance,
+            // so the ray reaches limit units in steps of 0.01.
             float incrementAmt = 0.01f;
             float amountAccumulated = 0;
             while (isStillValid)
@@ -217,7 +216,7 @@ namespace AvatarGalaxy
                 {
                     isStillValid = false;
                 }
-                plotterPoint = plotterPoint + dir;
+                plotterPoint = plotterPoint + dir * incrementAmt;
                 // Truncating toward zero maps coordinates between -1 and 0 into cell 0, so the
                 // cell at -1 is reached only once the point is at -1 or below.
                 v.X = (int)plotterPoint.X;

@@ -98,6 +98,8 @@ namespace AvatarGalaxy {
                 if (throwTween.IsComplete() && awareBox.intersects(player.collisionBox)) {
                     PlayAnimation(PlayerAnimationType.Throw);
                     throwTween.Reset();
+                    // A patrol turn still running would turn the shark away from the player.
+                    turnTween.MakeComplete();
                     state = EnemyState.Attack;
                 }
 
@@ -158,8 +160,12 @@ namespace AvatarGalaxy {
                     }
                 }
 
-                if (throwTween.IsComplete()) {
+                if (throwTween.IsComplete() && state == EnemyState.Attack) {
                     state = EnemyState.Sentry;
+                    // Turn from facing the player back to the patrol target.
+                    this.turnTween.Start = Yaw;
+                    this.turnTween.End = GetRotation(Position, target);
+                    this.turnTween.Reset();
                 }
             }
             // Base update runs after this class's logic so movement and animation changes apply in

@@ -165,10 +165,11 @@ namespace AvatarGalaxy
             // Any text left over after that stays on the last line unbroken.
             while (text.Length - startIndex > maximumCharactersPerLine && lines < maximumLines)
             {
-                // This walks forward from space to space and keeps the last one whose index in the
-                // whole text is below maximumCharactersPerLine. For "the quick brown fox" with 10,
-                // the spaces are at 3, 9 and 15, so startIndex ends at 9.
-                for (int blankSpace = startIndex; blankSpace >= 0 && blankSpace < maximumCharactersPerLine; blankSpace = text.IndexOf(' ', startIndex + 1))
+                // This walks forward from space to space and keeps the last one at most
+                // maximumCharactersPerLine past the previous break. For "the quick brown fox" with
+                // 10, the spaces are at 3, 9 and 15, so startIndex ends at 9.
+                int lineEnd = startIndex + 1 + maximumCharactersPerLine;
+                for (int blankSpace = startIndex; blankSpace >= 0 && blankSpace < lineEnd; blankSpace = text.IndexOf(' ', startIndex + 1))
                 {
                     startIndex = blankSpace;
                 }
@@ -205,7 +206,8 @@ namespace AvatarGalaxy
             // The loop keeps breaking until what remains after the last break fits in one line.
             while (text.Length - startIndex > maximumCharactersPerLine)
             {
-                for (int blankSpace = startIndex; blankSpace >= 0 && blankSpace < maximumCharactersPerLine; blankSpace = text.IndexOf(' ', startIndex + 1))
+                int lineEnd = startIndex + 1 + maximumCharactersPerLine;
+                for (int blankSpace = startIndex; blankSpace >= 0 && blankSpace < lineEnd; blankSpace = text.IndexOf(' ', startIndex + 1))
                 {
                     startIndex = blankSpace;
                 }

@@ -112,10 +112,10 @@ namespace AvatarGalaxy
             {
                 players.Remove(e.Gamer.Gamertag);
             }
-            // This reads controllingPlayer.gamer for every sign-out, so controllingPlayer and its
-            // gamer have to be set by the time any gamer signs out.
+            // Before press start assigns the controlling player its gamer is still null, and a
+            // sign-out then only removes the entry above.
             Gamer controllingPlayerGamer = controllingPlayer.gamer;
-            if (controllingPlayerGamer.Gamertag.Equals(e.Gamer.Gamertag))
+            if (controllingPlayerGamer != null && controllingPlayerGamer.Gamertag.Equals(e.Gamer.Gamertag))
             {
                 // The start screen is only restored once the menu screen exists, since
                 // ResetToStartScreen touches mainMenuScreen and its tween.

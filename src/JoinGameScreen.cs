@@ -91,7 +91,8 @@ namespace AvatarGalaxy
             try
             {
                 // NetworkSession.Join can throw if the session has filled up or disappeared since
-                // the search. The catch below clears all screens and turns online play off.
+                // the search. The catch below clears all screens, shows why and turns online play
+                // off.
                 GalaxyGame.getInstance().networkSession = NetworkSession.Join(selected.AvailableNetworkSession);
                 // The manager is built from the properties of the session that was just joined.
                 GalaxyGame.getInstance().networkManager = new NetworkManager(selected.AvailableNetworkSession.SessionProperties);
@@ -104,6 +105,7 @@ namespace AvatarGalaxy
             {
                 messageScreen = new OkScreen("Unable to join game.",Fonts.DialogFont,0);
                 ScreenManager.RemoveAllScreens();
+                ScreenManager.AddScreen(messageScreen);
                 GalaxyGame.getInstance().onlinePlay = false;
 
             }

@@ -32,8 +32,10 @@ namespace AvatarGalaxy
             get { return items;  }
             set
             {
-                // Setting Items is what runs Refresh; index is left as it was.
+                // Setting Items is what runs Refresh; index is kept, moved back onto the last item
+                // when the new list is shorter.
                 items = value;
+                index = Math.Max(0, Math.Min(index, items.Count - 1));
                 Refresh();
             }
         }

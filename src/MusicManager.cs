@@ -179,6 +179,7 @@ namespace AvatarGalaxy
                     musicFadeInTween.Start = 0f;
                     musicFadeInTween.End = MusicManager.musicVolume;
                     musicFadeInTween.Reset();
+                    songState = SongState.FadeIn;
 
                     this.Play();
                 }

@@ -263,9 +263,9 @@ namespace AvatarGalaxy
 						checkBlockBuildEvents(gamer);
 						
 						if (GalaxyGame.getInstance().controllingPlayer.Hit) {
-							// Nothing sends the writer after this byte, so it goes out at the head
-							// of the next packet sent.
+							// The hit goes out as its own packet, like the messages above.
 							packetWriter.Write((byte)14);
+							gamer.SendData(packetWriter, sendOptions);
 						}
 						
 						sendOptions = defaultSendOptions;

@@ -9,8 +9,8 @@ using com.obmefen.axe;
 namespace AvatarGalaxy
 {
     /// <summary>
-    /// On-screen message list. Notifications come from a fixed pool of 20 and are dropped from the
-    /// list once they report completion.
+    /// On-screen message list. Notifications come from a fixed pool of 20 and go back to it once
+    /// they report completion.
     /// </summary>
     public class NotifyQueue
     {
@@ -42,7 +42,10 @@ namespace AvatarGalaxy
             }
 
             for (int i = 0; i < notificationsToRemove.Count; i++)
+            {
                 notifications.Remove(notificationsToRemove[i]);
+                notificationPool.free(notificationsToRemove[i]);
+            }
             // Cleared each frame so an item is never removed twice.
             notificationsToRemove.Clear();
         }

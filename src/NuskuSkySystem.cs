@@ -27,8 +27,7 @@ namespace AvatarGalaxy
             // The incoming rasterizer state is saved and restored after the skyboxes draw, with
             // culling off so no face of a box is dropped while the camera is inside it.
             RasterizerState rs1 = GalaxyGame.getInstance().GraphicsDevice.RasterizerState;
-            RasterizerState rs2 = new RasterizerState();
-            rs2.CullMode = CullMode.None;
+            RasterizerState rs2 = RasterizerState.CullNone;
             GalaxyGame.getInstance().GraphicsDevice.RasterizerState = rs2;
 
             GalaxyGame.getInstance().GraphicsDevice.BlendState = BlendState.AlphaBlend;

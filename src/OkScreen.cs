@@ -98,12 +98,11 @@ namespace AvatarGalaxy
         }
 
         /// <summary>
-        /// This returns a random value each call, so these screens cannot be found reliably in
-        /// hashed collections. Equals compares only ID.
+        /// Equals compares only ID, so the hash is the ID too.
         /// </summary>
         public override int GetHashCode()
         {
-            return (new Random()).Next();
+            return ID;
         }
         public override bool Equals(Object o)
         {

@@ -396,8 +396,7 @@ namespace AvatarGalaxy
         }
         public void Update(GameTime gameTime)
         {
-            fragTween.Update(gameTime);
-
+            // The frag tween is the Faint entry, so this loop advances it too, once a frame.
             foreach (Tween t in uninteruptableAnimations.Values)
                 t.Update(gameTime);
 
@@ -893,7 +892,10 @@ namespace AvatarGalaxy
             // The AsyncState passed to BeginGetProfile must be the Gamer itself, or this cast
             // yields null.
             this.profile = (result.AsyncState as Gamer).EndGetProfile(result);
-            this.profileImage = Texture2D.FromStream(GalaxyGame.getInstance().GraphicsDevice, profile.GetGamerPicture());
+            using (System.IO.Stream picture = profile.GetGamerPicture())
+            {
+                this.profileImage = Texture2D.FromStream(GalaxyGame.getInstance().GraphicsDevice, picture);
+            }
         }
 
     }

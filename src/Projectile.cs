@@ -227,8 +227,11 @@ namespace AvatarGalaxy
             flameCounter += gameTime.ElapsedGameTime.Milliseconds;            
             
            
-            flameCounter = 0;
-            ParticleSystemManager.particleSystems[1].AddParticle(Position, Vector3.Zero);
+            if (flameCounter > flameTime)
+            {
+                flameCounter = 0;
+                ParticleSystemManager.particleSystems[1].AddParticle(Position, Vector3.Zero);
+            }
 
             // Movement is per frame, not scaled by elapsed time.
             Position += Velocity;

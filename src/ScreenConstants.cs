@@ -12,12 +12,12 @@ namespace AvatarGalaxy
         /// </summary>
         public static void Init(ScreenManager screenManager)
         {
-            // Every OkScreen here gets ID 0, so Equals treats them all as equal to each other.
-            screenMap[Screens.GamerRequiredOkScreen] = new OkScreen("An XBox Live connected profile is required.\nPlease sign in or create a profile.", Fonts.Impact24, 0);
-            screenMap[Screens.XBoxLiveRequired] = new OkScreen("An XBox Live Gold account is required for online play.",Fonts.Impact24, 0);
-            screenMap[Screens.DemoOnlinePlayRestricted] = new OkScreen("Online play is restricted in the demo version. \n", Fonts.Impact24, 0);
-            screenMap[Screens.DemoNoRightsToBuy] = new OkScreen("Profile is not permitted to use marketplace. \n", Fonts.Impact24, 0);
-            screenMap[Screens.SaveError] = new OkScreen("Unable to save game. Check storage unit and try again. \n", Fonts.Impact24, 0);
+            // Each OkScreen here gets its own key as ID, so Equals tells them apart.
+            screenMap[Screens.GamerRequiredOkScreen] = new OkScreen("An XBox Live connected profile is required.\nPlease sign in or create a profile.", Fonts.Impact24, (int)Screens.GamerRequiredOkScreen);
+            screenMap[Screens.XBoxLiveRequired] = new OkScreen("An XBox Live Gold account is required for online play.",Fonts.Impact24, (int)Screens.XBoxLiveRequired);
+            screenMap[Screens.DemoOnlinePlayRestricted] = new OkScreen("Online play is restricted in the demo version. \n", Fonts.Impact24, (int)Screens.DemoOnlinePlayRestricted);
+            screenMap[Screens.DemoNoRightsToBuy] = new OkScreen("Profile is not permitted to use marketplace. \n", Fonts.Impact24, (int)Screens.DemoNoRightsToBuy);
+            screenMap[Screens.SaveError] = new OkScreen("Unable to save game. Check storage unit and try again. \n", Fonts.Impact24, (int)Screens.SaveError);
             screenMap[Screens.Credits] = new CreditScreen();
             screenMap[Screens.Controls] = new ControlsScreen();
             screenMap[Screens.InitSaveSuccess] = new InitSaveSuccessScreen();

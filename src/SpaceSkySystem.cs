@@ -45,8 +45,7 @@ namespace AvatarGalaxy
             // The device's rasterizer state is saved so it can be restored after the skyboxes,
             // which need culling off to be seen from inside.
             RasterizerState rasterizerState = GalaxyGame.getInstance().GraphicsDevice.RasterizerState;
-            RasterizerState noCull = new RasterizerState();
-            noCull.CullMode = CullMode.None;
+            RasterizerState noCull = RasterizerState.CullNone;
             GalaxyGame.getInstance().GraphicsDevice.RasterizerState = noCull;
             GalaxyGame.getInstance().GraphicsDevice.BlendState = BlendState.AlphaBlend;
 

@@ -196,6 +196,10 @@ namespace AvatarGalaxy
             h.ToGamePlay();
             h.Teleport(new Vector3(120, 20, 126.5f));
             h.Until(() => Me.fragged, 30);
+            Tween faint = h.Do(() => Me.uninteruptableAnimations[(int)PlayerAnimationType.Faint]);
+            float start = h.Do(() => faint.Time);
+            h.Frames(30);
+            Assert.True(h.Do(() => faint.Time) - start < 0.8f, "the faint runs at the game's pace");
             h.Until(() => !Me.fragged && Me.Health == Player.MAX_HEALTH, 30);
             h.Until(() => AssetLibrary.homePlanet.startPositions.Any(p => p.X == Me.Position.X && p.Z == Me.Position.Z) && Me.Position.Y == 10, 30);
         }
@@ -368,6 +372,8 @@ namespace AvatarGalaxy
         {
             Planet cronus = AssetLibrary.cronusPlanet;
             Assert.Same(cronus, h.Do(() => h.Game.gameManager.currentPlanet));
+            h.Tap(Buttons.B);
+            Assert.NotEqual(PlayerEquipState.FireOrb, h.Do(() => Me.currentEquipState));
             h.Tap(Buttons.X);
             Assert.Equal(PlayerEquipState.IceOrb, h.Do(() => Me.currentEquipState));
             Enemy penguin = h.Do(() => cronus.enemies.First(e => e.isActive));
@@ -406,6 +412,28 @@ namespace AvatarGalaxy
             h.UseLaptop(PlanetType.Antum);
             h.Arrive(AssetLibrary.antumPlanet);
             h.Until(() => h.Game.musicManager.currentSong == SongType.Antum);
+
+            // A shark that sees the player as it turns at a waypoint faces the player at once, and
+            // once the player is gone it turns back to where it walks.
+            DesertShark shark = h.Do(() => AssetLibrary.antumPlanet.enemies.OfType<DesertShark>().First(e => e.isActive && e.Velocity != Vector3.Zero));
+            Vector3 leg = h.Do(() => shark.Velocity);
+            h.Until(() =>
+            {
+                if (shark.Velocity == leg)
+                {
+                    return false;
+                }
+                Me.Position = shark.Position + new Vector3(6, 0, 0);
+                Me.Velocity = Vector3.Zero;
+                return true;
+            }, 20);
+            h.Until(() => shark.state == EnemyState.Attack, 5);
+            Assert.Equal(0, h.Do(() => shark.Yaw - Math.Atan2(shark.Position.X - Me.Position.X, shark.Position.Z - Me.Position.Z)), 2);
+            h.Teleport(AssetLibrary.antumPlanet.startPositions[0]);
+            h.Until(() => shark.state == EnemyState.Sentry, 5);
+            h.Frames(30);
+            Assert.Equal(0, h.Do(() => shark.Yaw - Math.Atan2(-shark.Velocity.X, -shark.Velocity.Z)), 2);
+
             h.Do(() => Me.Health = 5);
             HurtBy(AssetLibrary.antumPlanet, e => e.Position + new Vector3(6, 0, 0));
             h.Until(() => Me.fragged, 10);
@@ -435,22 +463,48 @@ namespace AvatarGalaxy
             string me = h.Do(() => Me.gamer.Gamertag);
             Environment.SetEnvironmentVariable("HOST_GAMERTAG", me);
 
-            h.Tap(Buttons.Start);
-            h.Choose(h.Game.mainMenuScreen.pauseMenuScreen, 2);
-            MultiPlayerSelectScreen online = Assert.IsType<MultiPlayerSelectScreen>(h.Top());
-            h.Choose(online, 0);
-            h.Choose(Assert.IsType<HostGameScreen>(h.Top()), 1);
-            Assert.NotNull(h.Do(() => h.Game.networkSession));
-            h.ToGamePlay();
+            // Pause, Network Options and its first entry: Host Game offline, End Online Session online.
+            Action firstNetworkOption = () =>
+            {
+                h.Tap(Buttons.Start);
+                h.Choose(h.Game.mainMenuScreen.pauseMenuScreen, 2);
+                h.Choose(Assert.IsType<MultiPlayerSelectScreen>(h.Top()), 0);
+            };
+            Action host = () =>
+            {
+                firstNetworkOption();
+                h.Choose(Assert.IsType<HostGameScreen>(h.Top()), 1);
+                Assert.NotNull(h.Do(() => h.Game.networkSession));
+                h.ToGamePlay();
+            };
+            host();
 
             using (Process peer = Peer.Start("JoinSession", Path.Combine(Harness.StorageRoot, "peer"), "Peer"))
             {
+                string output = "";
+                Action<string> readUntil = word =>
+                {
+                    while (output.IndexOf(word) < 0)
+                    {
+                        string read = peer.StandardOutput.ReadLine();
+                        Assert.True(read != null, "the second copy stopped:\n" + output);
+                        output += read + "\n";
+                    }
+                };
+                readUntil("LISTED");
+                firstNetworkOption();
+                Assert.Null(h.Do(() => h.Game.networkSession));
+                peer.StandardInput.WriteLine("ENDED");
+                readUntil("REFUSED");
+                h.ToGamePlay();
+                host();
+                peer.StandardInput.WriteLine("HOSTED");
+
                 h.Until(() => h.Game.gameManager.notifications.notifications.Any(n => n.message.ToString() == "Peer" + NotifyQueue.join), 60);
                 h.Until(() => h.Game.players.ContainsKey("Peer") && h.Game.players["Peer"].avatarRenderer != null, 30);
                 Vector3 seen = h.Do(() => h.Game.players["Peer"].Position);
                 peer.StandardInput.WriteLine("GO");
                 h.Until(() => Vector3.Distance(h.Game.players["Peer"].Position, seen) > 1, 60);
-                string output = "";
                 for (int built = 0; built < 2; )
                 {
                     string read = peer.StandardOutput.ReadLine();
@@ -471,17 +525,9 @@ namespace AvatarGalaxy
                 }
                 Vector3 mine = h.Build();
                 peer.StandardInput.WriteLine("BLOCK " + mine.X + " " + mine.Y + " " + mine.Z);
-                while (output.IndexOf("SAW") < 0)
-                {
-                    string read = peer.StandardOutput.ReadLine();
-                    Assert.True(read != null, "the second copy stopped:\n" + output);
-                    output += read + "\n";
-                }
+                readUntil("SAW");
 
-                h.Tap(Buttons.Start);
-                h.Choose(h.Game.mainMenuScreen.pauseMenuScreen, 2);
-                online = Assert.IsType<MultiPlayerSelectScreen>(h.Top());
-                h.Choose(online, 0);
+                firstNetworkOption();
                 Assert.Null(h.Do(() => h.Game.networkSession));
                 output += peer.StandardOutput.ReadToEnd();
                 peer.WaitForExit();

@@ -94,20 +94,35 @@ namespace AvatarGalaxy
         }
 
         /// <summary>
-        /// Behind the trial check: pause, Network Options, Join Game, the host's session; then,
-        /// when the host says so on standard input, walk and build; see the host's block and
-        /// avatar on the stairs, and wait for the host to end the session.
+        /// Behind the trial check: pause, Network Options, Join Game, the host's session, which
+        /// the host ends first, so the join is refused with a message; then the one it hosts
+        /// next. When the host says so on standard input, walk and build; see the host's block
+        /// and avatar on the stairs, and wait for the host to end the session.
         /// </summary>
         static void JoinSession()
         {
             h.ToGamePlay();
             h.Do(() => Guide.SimulateTrialMode = false);
             h.Collect(h.Game.gameManager.relicManager.hammer);
-            h.Tap(Buttons.Start);
-            h.Choose(h.Game.mainMenuScreen.pauseMenuScreen, 2);
-            h.UntilTop(s => s is MultiPlayerSelectScreen);
-            h.Choose((MenuScreen)h.Top(), 1);
-            h.UntilTop(s => s is JoinGameScreen);
+            for (int attempt = 0; attempt < 2; attempt++)
+            {
+                h.ToGamePlay();
+                h.Tap(Buttons.Start);
+                h.Choose(h.Game.mainMenuScreen.pauseMenuScreen, 2);
+                h.UntilTop(s => s is MultiPlayerSelectScreen);
+                h.Choose((MenuScreen)h.Top(), 1);
+                h.UntilTop(s => s is JoinGameScreen);
+                if (attempt == 0)
+                {
+                    Console.WriteLine("LISTED");
+                    Console.ReadLine();
+                    h.Tap(Buttons.A);
+                    h.UntilTop(s => s is OkScreen);
+                    h.Tap(Buttons.A);
+                    Console.WriteLine("REFUSED");
+                    Console.ReadLine();
+                }
+            }
             h.Tap(Buttons.A);
             h.Until(() => h.Game.onlinePlay && h.Game.networkSession != null);
             h.ToGamePlay();
