@@ -318,7 +318,8 @@ namespace AvatarGalaxy
                 // The first step happens before the loop, so the first point tested inside the
                 // loop is two units from the camera.
                 betweenPosition += directionNorm;
-                while (checkCounter < MAX_CHECKS && checkCounter + 2 < Vector3.Distance(cameraPosition, playerPosition))
+                float distance = Vector3.Distance(cameraPosition, playerPosition);
+                while (checkCounter < MAX_CHECKS && checkCounter + 2 < distance)
                 {
                     checkCounter++;
                     betweenPosition += directionNorm;
