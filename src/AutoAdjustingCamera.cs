@@ -17,7 +17,7 @@ namespace AvatarGalaxy
         public const float pitchSpeed = 1 / 90.0f;
         #region zoomCamera
         private Vector3 targetDir;
-        private Vector3 tmpDir2;
+        private Vector3 zoomOutDir;
         private Vector3 targetPos;
         private Vector3 zoomOutPosition;
         private Tween directionXTween = new Tween(0, 2f, 0.3f, new Function(Function.In));
@@ -89,9 +89,9 @@ namespace AvatarGalaxy
             targetDir = Vector3.Transform(ThirdPersonOffset, body);
             // extraOffset is rotated by yaw with the main offset, so the pulled-back start always
             // sits behind the avatar.
-            tmpDir2 = Vector3.Transform(ThirdPersonOffset + extraOffset, body);
+            zoomOutDir = Vector3.Transform(ThirdPersonOffset + extraOffset, body);
             targetPos = targetDir + player.HeadPosition;
-            zoomOutPosition = tmpDir2 + player.HeadPosition;
+            zoomOutPosition = zoomOutDir + player.HeadPosition;
 
             //  zoom in by default
             directionXTween.Start = Direction.X;
@@ -274,7 +274,7 @@ namespace AvatarGalaxy
                 zoomDelayCounter = 0;
                 // At delta 3.5, zOffset moves 0.175 per frame. From -7.5 to -0.4 takes about 41
                 // frames.
-                zoomOut(3.5f);
+                zoomIn(3.5f);
             }
             else
             {
@@ -284,7 +284,7 @@ namespace AvatarGalaxy
 
                     // At delta 0.9, zOffset moves 0.045 per frame, so easing back out is slower
                     // than pulling in.
-                    zoomIn(.9f);
+                    zoomOut(.9f);
                 }
             }
 
@@ -338,7 +338,7 @@ namespace AvatarGalaxy
 
 
 
-        public void zoomIn(float delta)
+        public void zoomOut(float delta)
         {
             // This is not clamped at MIN, so it can go up to one step past -7.5.
             if (zOffset > Z_OFFSET_MIN)
@@ -347,7 +347,7 @@ namespace AvatarGalaxy
             }
         }
 
-        public void zoomOut(float delta)
+        public void zoomIn(float delta)
         {
             if (zOffset < Z_OFFSET_MAX)
             {

@@ -20,22 +20,22 @@ namespace AvatarGalaxy {
                 animations[i] = new AvatarAnimation(((AvatarAnimationPreset)(i)));
             }
             // after that up to 8 animations are custom
-            AvatarAnimationCore.CustomAvatarAnimationData anim1 = GalaxyGame.getInstance().animationData[0];
-            animations[4] = new CustomAvatarAnimationPlayer(anim1.Name, anim1.Length, anim1.Keyframes, anim1.ExpressionKeyframes);
-            AvatarAnimationCore.CustomAvatarAnimationData anim2 = GalaxyGame.getInstance().animationData[1];
-            animations[5] = new CustomAvatarAnimationPlayer(anim2.Name, anim2.Length, anim2.Keyframes, anim2.ExpressionKeyframes);
-            AvatarAnimationCore.CustomAvatarAnimationData anim3 = GalaxyGame.getInstance().animationData[2];
-            animations[6] = new CustomAvatarAnimationPlayer(anim3.Name, anim3.Length, anim3.Keyframes, anim3.ExpressionKeyframes);
-            AvatarAnimationCore.CustomAvatarAnimationData anim4 = GalaxyGame.getInstance().animationData[3];
-            animations[7] = new CustomAvatarAnimationPlayer(anim4.Name, anim4.Length, anim4.Keyframes, anim4.ExpressionKeyframes);
-            AvatarAnimationCore.CustomAvatarAnimationData anim5 = GalaxyGame.getInstance().animationData[4];
-            animations[8] = new CustomAvatarAnimationPlayer(anim5.Name, anim5.Length, anim5.Keyframes, anim5.ExpressionKeyframes);
-            AvatarAnimationCore.CustomAvatarAnimationData anim6 = GalaxyGame.getInstance().animationData[5];
-            animations[9] = new CustomAvatarAnimationPlayer(anim6.Name, anim6.Length, anim6.Keyframes, anim6.ExpressionKeyframes);
-            AvatarAnimationCore.CustomAvatarAnimationData anim7 = GalaxyGame.getInstance().animationData[6];
-            animations[10] = new CustomAvatarAnimationPlayer(anim7.Name, anim7.Length, anim7.Keyframes, anim7.ExpressionKeyframes);
-            AvatarAnimationCore.CustomAvatarAnimationData anim8 = GalaxyGame.getInstance().animationData[7];
-            animations[11] = new CustomAvatarAnimationPlayer(anim8.Name, anim8.Length, anim8.Keyframes, anim8.ExpressionKeyframes);
+            AvatarAnimationCore.CustomAvatarAnimationData walkData = GalaxyGame.getInstance().animationData[0];
+            animations[4] = new CustomAvatarAnimationPlayer(walkData.Name, walkData.Length, walkData.Keyframes, walkData.ExpressionKeyframes);
+            AvatarAnimationCore.CustomAvatarAnimationData runData = GalaxyGame.getInstance().animationData[1];
+            animations[5] = new CustomAvatarAnimationPlayer(runData.Name, runData.Length, runData.Keyframes, runData.ExpressionKeyframes);
+            AvatarAnimationCore.CustomAvatarAnimationData jumpData = GalaxyGame.getInstance().animationData[2];
+            animations[6] = new CustomAvatarAnimationPlayer(jumpData.Name, jumpData.Length, jumpData.Keyframes, jumpData.ExpressionKeyframes);
+            AvatarAnimationCore.CustomAvatarAnimationData punchData = GalaxyGame.getInstance().animationData[3];
+            animations[7] = new CustomAvatarAnimationPlayer(punchData.Name, punchData.Length, punchData.Keyframes, punchData.ExpressionKeyframes);
+            AvatarAnimationCore.CustomAvatarAnimationData faintData = GalaxyGame.getInstance().animationData[4];
+            animations[8] = new CustomAvatarAnimationPlayer(faintData.Name, faintData.Length, faintData.Keyframes, faintData.ExpressionKeyframes);
+            AvatarAnimationCore.CustomAvatarAnimationData flyData = GalaxyGame.getInstance().animationData[5];
+            animations[9] = new CustomAvatarAnimationPlayer(flyData.Name, flyData.Length, flyData.Keyframes, flyData.ExpressionKeyframes);
+            AvatarAnimationCore.CustomAvatarAnimationData swingHammerData = GalaxyGame.getInstance().animationData[6];
+            animations[10] = new CustomAvatarAnimationPlayer(swingHammerData.Name, swingHammerData.Length, swingHammerData.Keyframes, swingHammerData.ExpressionKeyframes);
+            AvatarAnimationCore.CustomAvatarAnimationData throwData = GalaxyGame.getInstance().animationData[7];
+            animations[11] = new CustomAvatarAnimationPlayer(throwData.Name, throwData.Length, throwData.Keyframes, throwData.ExpressionKeyframes);
             return animations;
         }
         
@@ -47,8 +47,8 @@ namespace AvatarGalaxy {
             for (int i = 0; (i < 4); i = (i + 1)) {
                 animations[i] = new AvatarAnimation(((AvatarAnimationPreset)(i)));
             }
-            AvatarAnimationCore.CustomAvatarAnimationData anim1 = GalaxyGame.getInstance().animationData[0];
-            animations[4] = new CustomAvatarAnimationPlayer(anim1.Name, anim1.Length, anim1.Keyframes, anim1.ExpressionKeyframes);
+            AvatarAnimationCore.CustomAvatarAnimationData walkData = GalaxyGame.getInstance().animationData[0];
+            animations[4] = new CustomAvatarAnimationPlayer(walkData.Name, walkData.Length, walkData.Keyframes, walkData.ExpressionKeyframes);
             return animations;
         }
         
@@ -59,11 +59,11 @@ namespace AvatarGalaxy {
                 animations[i] = new AvatarAnimation(((AvatarAnimationPreset)(i)));
             }
             // Enemies fill slots 0-4 and 11, and slots 5-10 stay null.
-            AvatarAnimationCore.CustomAvatarAnimationData anim1 = GalaxyGame.getInstance().animationData[0];
-            animations[4] = new CustomAvatarAnimationPlayer(anim1.Name, anim1.Length, anim1.Keyframes, anim1.ExpressionKeyframes);
+            AvatarAnimationCore.CustomAvatarAnimationData walkData = GalaxyGame.getInstance().animationData[0];
+            animations[4] = new CustomAvatarAnimationPlayer(walkData.Name, walkData.Length, walkData.Keyframes, walkData.ExpressionKeyframes);
             // Entry 7 goes to slot 11, the same slot it has in the player array.
-            AvatarAnimationCore.CustomAvatarAnimationData anim2 = GalaxyGame.getInstance().animationData[7];
-            animations[11] = new CustomAvatarAnimationPlayer(anim2.Name, anim2.Length, anim2.Keyframes, anim2.ExpressionKeyframes);
+            AvatarAnimationCore.CustomAvatarAnimationData throwData = GalaxyGame.getInstance().animationData[7];
+            animations[11] = new CustomAvatarAnimationPlayer(throwData.Name, throwData.Length, throwData.Keyframes, throwData.ExpressionKeyframes);
             return animations;
         }
     }

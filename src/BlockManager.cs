@@ -83,11 +83,11 @@ namespace AvatarGalaxy
             int totalFragmentCount = random.Next(2, 8);
             // Between 2 and 7 fragments are emitted, because Next's upper bound of 8 is exclusive,
             // and each one takes a random offset.
-            int tLen = Constants.Offsets.Length;
+            int offsetCount = Constants.Offsets.Length;
  
             for (int i = 0; i < totalFragmentCount; i++)
             {
-                ParticleSystemManager.particleSystems[(int)ParticleSystemType.BuildFragments].AddParticle(position, Constants.Offsets[random.Next(tLen)]);                
+                ParticleSystemManager.particleSystems[(int)ParticleSystemType.BuildFragments].AddParticle(position, Constants.Offsets[random.Next(offsetCount)]);                
             }
 
 

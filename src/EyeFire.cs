@@ -45,11 +45,9 @@ namespace AvatarGalaxy
             Model model = AssetLibrary.Eyeball;
 
             Matrix scale = Matrix.CreateScale(SCALE);
-            Matrix retVal = Matrix.Identity;
-
             // Scale is applied before translation, so the model shrinks about its own origin and
             // then moves to Position.
-            retVal = scale * Matrix.CreateTranslation(Position);
+            Matrix worldMatrix = scale * Matrix.CreateTranslation(Position);
 
 
             // Draw the model, using BasicEffect.
@@ -58,7 +56,7 @@ namespace AvatarGalaxy
                 foreach (BasicEffect effect in mesh.Effects)
                 {
                     effect.EnableDefaultLighting();
-                    effect.World = retVal;
+                    effect.World = worldMatrix;
 
                     effect.View = view;
                     effect.Projection = projection;

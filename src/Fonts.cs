@@ -252,45 +252,45 @@ namespace AvatarGalaxy
 
             // The text is split on single spaces, so runs of spaces produce empty words that still
             // take part in the widths.
-            string[] list = text.Split(' ');
-            int length = 0;
+            string[] words = text.Split(' ');
+            int wordIndex = 0;
             string row;
-            // The index into list is shared by both loops, so each word is placed in exactly one
+            // The index into words is shared by both loops, so each word is placed in exactly one
             // row.
-            while (length < list.Length)
+            while (wordIndex < words.Length)
             {
 
-                int n = 0;
+                int wordsInRow = 0;
                 row = string.Empty;
-                while (length < list.Length)
+                while (wordIndex < words.Length)
                 {
                     string test = row;
                     if (test.Length < 1)
                     {
-                        test += list[length];
+                        test += words[wordIndex];
                     }
                     else
                     if (test[test.Length - 1] == '.' || test[test.Length - 1] == '?' || test[test.Length - 1] == '!') //End of sentence
                     {
-                        test += "  " + list[length];
+                        test += "  " + words[wordIndex];
                     }
                     else
                     {
-                        test += " " + list[length];
+                        test += " " + words[wordIndex];
                     }
 
 
-                    // The n > 0 check puts the first word of a row in even if it alone is wider
+                    // The wordsInRow > 0 check puts the first word of a row in even if it alone is wider
                     // than rowWidth. Without it, an oversized word would never be placed and the
                     // outer loop would not end.
-                    if (n > 0 && font.MeasureString(test).X > rowWidth)
+                    if (wordsInRow > 0 && font.MeasureString(test).X > rowWidth)
                     {
                         break;
                     }
 
                     row = test;
-                    n++;
-                    length++;
+                    wordsInRow++;
+                    wordIndex++;
                 }
                 splitString.Add(row);
             }

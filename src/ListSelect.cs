@@ -44,7 +44,7 @@ namespace AvatarGalaxy
 
         private int width = 300;
         private Texture2D selectedOver;
-        private Rectangle selectedOverSource;
+        private Rectangle selectedOverDestination;
         private Vector2 textOffset = new Vector2(7, 5);
         private Vector2 subTextOffset = new Vector2(22, 28);
         
@@ -82,7 +82,7 @@ namespace AvatarGalaxy
         private void Refresh()
         {
             clipRectangle = new Rectangle(0, 0, width, LIST_ITEM_HEIGHT * displayCount);
-            selectedOverSource = new Rectangle(0, 0, width, LIST_ITEM_HEIGHT);
+            selectedOverDestination = new Rectangle(0, 0, width, LIST_ITEM_HEIGHT);
         }
 
         public ListItem CurrentItem()
@@ -134,8 +134,8 @@ namespace AvatarGalaxy
 
             clipRectangle.X = (int) position.X;
             clipRectangle.Y = (int) position.Y;
-            this.selectedOverSource.X = (int)position.X;
-            this.selectedOverSource.Y = (int)position.Y;
+            this.selectedOverDestination.X = (int)position.X;
+            this.selectedOverDestination.Y = (int)position.Y;
 
             // Drawn before the scissor is set, so the background is clipped by the previous
             // rectangle.
@@ -146,7 +146,7 @@ namespace AvatarGalaxy
             spriteBatch.GraphicsDevice.ScissorRectangle = clipRectangle;
 
             // The highlight covers the top row, which always holds the current item.
-            spriteBatch.Draw(selectedOver, selectedOverSource, Color.White);
+            spriteBatch.Draw(selectedOver, selectedOverDestination, Color.White);
             for (int i = 0; i < displayCount; i++)
             {
                 // Row i shows items[index + i]; rows past the end stay blank. With 6 items, index

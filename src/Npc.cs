@@ -302,7 +302,7 @@ namespace AvatarGalaxy
             this.Position = new Vector3(51, 10, 40);
         }
 
-        public override DialogState Update(GameTime gameTime, bool q)
+        public override DialogState Update(GameTime gameTime, bool dummyVar)
         {
             // The frame is picked every update, so the text changes as soon as the hammer is
             // acquired.
@@ -315,7 +315,7 @@ namespace AvatarGalaxy
                 dialogStack[0] = beforeHammerFoundDialog;
             }
 
-            return base.Update(gameTime, q);
+            return base.Update(gameTime, dummyVar);
         }
     }
 
@@ -346,7 +346,7 @@ namespace AvatarGalaxy
             this.Position = new Vector3(9, 13, 46);
         }
 
-        public override DialogState Update(GameTime gameTime, bool q)
+        public override DialogState Update(GameTime gameTime, bool dummyVar)
         {
             // All three slots are replaced together, so the stack length of 3 set in the
             // constructor must match both dialog sets.
@@ -363,7 +363,7 @@ namespace AvatarGalaxy
                 dialogStack[2] = normalDialog3;
             }
 
-            return base.Update(gameTime, q);
+            return base.Update(gameTime, dummyVar);
         }
     }
 
@@ -385,7 +385,7 @@ namespace AvatarGalaxy
             this.Position = new Vector3(83, 10, 45);
         }
 
-        public override DialogState Update(GameTime gameTime, bool q)
+        public override DialogState Update(GameTime gameTime, bool dummyVar)
         {
             // Checks run in priority order: all relics, then hammer without either orb, then no
             // hammer; the default covers having the hammer and at least one orb.
@@ -406,7 +406,7 @@ namespace AvatarGalaxy
                 dialogStack[0] = defaultDialog;
             }
 
-            return base.Update(gameTime, q);
+            return base.Update(gameTime, dummyVar);
         }
     }
 
@@ -426,7 +426,7 @@ namespace AvatarGalaxy
             this.Position = new Vector3(22, 4, 22);
         }
 
-        public override DialogState Update(GameTime gameTime, bool q)
+        public override DialogState Update(GameTime gameTime, bool dummyVar)
         {
             if (GalaxyGame.getInstance().progressData.acquiredHammer)
             {
@@ -437,7 +437,7 @@ namespace AvatarGalaxy
                 dialogStack[0] = beforeHammerFoundDialog;
             }
 
-            return base.Update(gameTime, q);
+            return base.Update(gameTime, dummyVar);
         }
     }
 }

@@ -177,17 +177,17 @@ namespace AvatarGalaxy
 
             Tween twister = new Tween(0f, 1f, 0.8f);
             Tween throwTween = new Tween(0f, 1f, 0.9f);
-            Tween frag = new Tween(0f, 1f, 0.5f);
+            Tween jumpTween = new Tween(0f, 1f, 0.5f);
             // Start these tweens completed so they do not block movement before their first use.
             twister.MakeComplete();
             throwTween.MakeComplete();
-            frag.MakeComplete();
+            jumpTween.MakeComplete();
             uninteruptableAnimations.Add((int)PlayerAnimationType.SwingHammer, twister);
             uninteruptableAnimations.Add((int)PlayerAnimationType.Throw, throwTween);
             // The frag channel shares the fragTween field, so ResetTweens and Update act on this
             // same entry.
             uninteruptableAnimations.Add((int)PlayerAnimationType.Faint, fragTween);
-            uninteruptableAnimations.Add((int)PlayerAnimationType.Jump, frag);
+            uninteruptableAnimations.Add((int)PlayerAnimationType.Jump, jumpTween);
             flyRunAnimationTween = new Tween(0f, 1f, Player.throwTriggerTime);
             basicEffect = new BasicEffect(GalaxyGame.getInstance().GraphicsDevice);
             builder = new Builder(GalaxyGame.getInstance().GraphicsDevice);
@@ -879,9 +879,9 @@ namespace AvatarGalaxy
             }
             else
             {
-                BlockType headType = blockWorld.BlockAtPoint(futureFootPosition);
-                BlockType massType = blockWorld.BlockAtPoint(futureHeadPosition);
-                BlockType footType = blockWorld.BlockAtPoint(futurePosition); 
+                BlockType footType = blockWorld.BlockAtPoint(futureFootPosition);
+                BlockType headType = blockWorld.BlockAtPoint(futureHeadPosition);
+                BlockType massType = blockWorld.BlockAtPoint(futurePosition); 
 
                 return false;
             }

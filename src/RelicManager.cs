@@ -22,24 +22,24 @@ namespace AvatarGalaxy
 
         public RelicManager ()
         {
-            List<Relic> ee = new List<Relic>();
-            ee.Add(hammer);
-            planetRelics.Add((int)PlanetType.HomeWorld,ee);
+            List<Relic> homeWorldRelics = new List<Relic>();
+            homeWorldRelics.Add(hammer);
+            planetRelics.Add((int)PlanetType.HomeWorld,homeWorldRelics);
 
-            List<Relic> ff = new List<Relic>();
-            ff.Add(heart);
-            ff.Add(iceOrb);
-            planetRelics.Add((int)PlanetType.Cronus, ff);
+            List<Relic> cronusRelics = new List<Relic>();
+            cronusRelics.Add(heart);
+            cronusRelics.Add(iceOrb);
+            planetRelics.Add((int)PlanetType.Cronus, cronusRelics);
            
                       
-            List<Relic> gg = new List<Relic>();
-            gg.Add(wings);
-            gg.Add(fireOrb);
-            planetRelics.Add((int)PlanetType.Nusku,gg);
+            List<Relic> nuskuRelics = new List<Relic>();
+            nuskuRelics.Add(wings);
+            nuskuRelics.Add(fireOrb);
+            planetRelics.Add((int)PlanetType.Nusku,nuskuRelics);
 
-            List<Relic> hh = new List<Relic>();
-            hh.Add(tablet);
-            planetRelics.Add((int)PlanetType.Antum, hh);
+            List<Relic> antumRelics = new List<Relic>();
+            antumRelics.Add(tablet);
+            planetRelics.Add((int)PlanetType.Antum, antumRelics);
 
         }
 

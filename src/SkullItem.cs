@@ -25,11 +25,11 @@ namespace AvatarGalaxy
 			DefaultRotation.Z = ((float)System.Math.PI / 2.0f);
 		}
 		
-		public void Draw(GameTime gameTime, DesertShark player, Matrix view, Matrix projection)
+		public void Draw(GameTime gameTime, DesertShark shark, Matrix view, Matrix projection)
 		{
 			// The bone is read in world space, so the transform of the origin is the bone's world
 			// position.
-			Matrix bone = player.bonesWorldSpace[(int)BoneBinding];
+			Matrix bone = shark.bonesWorldSpace[(int)BoneBinding];
 			Vector3 worldPosition = Vector3.Transform(Vector3.Zero, bone);
 			ParticleSystemManager.particleSystems[13].AddParticle(worldPosition, Vector3.Zero);
 			// Scale is applied first, then the rotations, then the offset. This puts the offset in
@@ -44,7 +44,7 @@ namespace AvatarGalaxy
 			foreach (ModelMesh mesh in model.Meshes) {
 				foreach (BasicEffect effect in mesh.Effects) {
 					effect.EnableDefaultLighting();
-					effect.World = WorldOffset * player.bonesWorldSpace[(int)BoneBinding];
+					effect.World = WorldOffset * shark.bonesWorldSpace[(int)BoneBinding];
 					effect.View = view;
 					effect.Projection = projection;
 				}
