@@ -25,8 +25,7 @@ namespace AvatarGalaxy
             // The current rasterizer state is saved so it can be restored after the skybox draw,
             // which needs culling disabled to render the inside faces.
             RasterizerState rasterizerState =GalaxyGame.getInstance().GraphicsDevice.RasterizerState;
-            RasterizerState newState = RasterizerState.CullNone;
-            GalaxyGame.getInstance().GraphicsDevice.RasterizerState = newState;
+            GalaxyGame.getInstance().GraphicsDevice.RasterizerState = RasterizerState.CullNone;
 
             // The blend state is not restored afterwards, so later draws inherit AlphaBlend.
             GalaxyGame.getInstance().GraphicsDevice.BlendState = BlendState.AlphaBlend;

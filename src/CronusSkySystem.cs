@@ -23,8 +23,7 @@ namespace AvatarGalaxy
 			RasterizerState currentRasterizerState = GalaxyGame.getInstance().GraphicsDevice.RasterizerState;
 			// Culling is turned off so the inside faces of the box are drawn; the previous
 			// rasterizer state is put back afterwards, but the blend state stays alpha blend.
-			RasterizerState rasterizerState = RasterizerState.CullNone;
-			GalaxyGame.getInstance().GraphicsDevice.RasterizerState = rasterizerState;
+			GalaxyGame.getInstance().GraphicsDevice.RasterizerState = RasterizerState.CullNone;
 			GalaxyGame.getInstance().GraphicsDevice.BlendState = BlendState.AlphaBlend;
 
 			outerSkyBox.Draw(view, projection, cameraPosition);

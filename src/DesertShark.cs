@@ -145,7 +145,7 @@ namespace AvatarGalaxy {
                                 throwTriggerCounter > 450
                         ) {
                         throwTriggerCounter = 0;
-                        AudioManager.Play(AvatarGalaxyAudio.Woosh, (int)AvatarGalaxyAudio.Enemy);
+                        AudioManager.Play(AvatarGalaxyAudio.Woosh, AvatarGalaxyAudio.Enemy);
                         // The skull spawns at the hand bone it is bound to, using last frame's
                         // bone matrices from Draw.
                         Matrix skinMatrix = bonesWorldSpace[(int)skullItem.BoneBinding];

@@ -62,7 +62,7 @@ namespace AvatarGalaxy
             isActive = false;
 
             Audio etherCryAudio = AvatarGalaxyAudio.EtherQueue.GetAudio();
-            AudioManager.Play(etherCryAudio, (int)AvatarGalaxyAudio.Enemy);
+            AudioManager.Play(etherCryAudio, AvatarGalaxyAudio.Enemy);
         }
 
         public virtual void Update(GameTime gameTime)

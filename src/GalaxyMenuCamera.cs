@@ -93,7 +93,6 @@ namespace AvatarGalaxy
 
             Projection = Matrix.CreatePerspectiveFieldOfView(viewAngle, aspectRatio, nearClip, farClip);
 
-            Player p = GalaxyGame.getInstance().controllingPlayer;
             // The camera ends 0.8 units in front of the screen point along Z and 0.12 above it,
             // looking slightly down at it.
             View = Matrix.CreateLookAt(Position, LAPTOP_SCREEN_POSITION, Vector3.Up);

@@ -141,7 +141,7 @@ namespace AvatarGalaxy
                 // from pool 0 and must be handed to the projectile manager to be updated and
                 // drawn.
                 Projectile projectile = GalaxyGame.getInstance().ProjectilePool[0].alloc();
-                projectile.Init(gameTime, (Player)null);
+                projectile.Init(gameTime, null);
                 GalaxyGame.getInstance().projectileManager.Add(projectile);
             }
 

@@ -49,8 +49,6 @@ namespace AvatarGalaxy
 
         public override void LoadContent()
         {
-            ContentManager content = ScreenManager.Game.Content;
-
             for (int i = 0; i < MenuEntries.Count; i++)
             {
                 // Entries stack 60 pixels apart, starting at y 260 for the first entry, 200 left

@@ -204,8 +204,8 @@ namespace AvatarGalaxy
             // All alphas are reset each frame so only the current selection blinks with the cursor
             // tween.
             for(int i = 0; i < PlanetSelectColors.Length; i++){
-                PlanetSelectColors[i].A = (byte)255;
-                PlanetPromptColors[i].A = (byte)255;
+                PlanetSelectColors[i].A = 255;
+                PlanetPromptColors[i].A = 255;
             }
 
             cursorColor.A = (byte)cursorTween.Value;

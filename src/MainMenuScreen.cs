@@ -221,7 +221,6 @@ namespace AvatarGalaxy
 
         public void HandleMainMenuInput()
         {
-            int oldSelectedEntry = selectedEntry;
             // Move to the previous menu entry?
             if (InputManager.IsActionTriggered(InputManager.Action.CursorUp) || InputManager.IsActionTriggered(InputManager.Action.CursorLeft))
             {

@@ -138,8 +138,6 @@ namespace AvatarGalaxy
         /// </summary>
         public override void LoadContent()
         {
-            ContentManager content = ScreenManager.Game.Content;
-
             // Repeats the layout from SetMenuOptions for the entries present at load time, so the
             // menu is placed correctly even if SetMenuOptions has not run yet.
             for (int i = 0; i < MenuEntries.Count; i++)

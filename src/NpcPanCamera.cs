@@ -54,7 +54,6 @@ namespace AvatarGalaxy
 			Viewport viewport = GalaxyGame.getInstance().GraphicsDevice.Viewport;
 			float aspectRatio = (float)viewport.Width / (float)viewport.Height;	
 			Projection = Matrix.CreatePerspectiveFieldOfView(viewAngle, aspectRatio, nearClip, farClip);
-			Player player = GalaxyGame.getInstance().controllingPlayer;
 			// The camera always looks at the NPC position given to setCameraEnd.
 			View = Matrix.CreateLookAt(Position, npcPosition, Vector3.Up);
 		}

@@ -26,9 +26,8 @@ namespace AvatarGalaxy
 		{
             // The incoming rasterizer state is saved and restored after the skyboxes draw, with
             // culling off so no face of a box is dropped while the camera is inside it.
-            RasterizerState rs1 = GalaxyGame.getInstance().GraphicsDevice.RasterizerState;
-            RasterizerState rs2 = RasterizerState.CullNone;
-            GalaxyGame.getInstance().GraphicsDevice.RasterizerState = rs2;
+            RasterizerState rasterizerState = GalaxyGame.getInstance().GraphicsDevice.RasterizerState;
+            GalaxyGame.getInstance().GraphicsDevice.RasterizerState = RasterizerState.CullNone;
 
             GalaxyGame.getInstance().GraphicsDevice.BlendState = BlendState.AlphaBlend;
 			// The layers are drawn from the outermost (size 500) inward to the clouds (size 200),
@@ -36,7 +35,7 @@ namespace AvatarGalaxy
 			this.outerSkyBox.Draw(view, projection, cameraPosition);
             AssetLibrary.noiseSkyBox.Draw(view, projection, cameraPosition);
 			this.cloudsSkyBox.Draw(view, projection, cameraPosition);
-            GalaxyGame.getInstance().GraphicsDevice.RasterizerState = rs1;
+            GalaxyGame.getInstance().GraphicsDevice.RasterizerState = rasterizerState;
         }
     }
 }

@@ -36,7 +36,6 @@ namespace AvatarGalaxy
 
         public override void LoadContent()
         {
-            ContentManager content = ScreenManager.Game.Content;
         }
 
         bool inputCaptured = false;

@@ -123,7 +123,7 @@ namespace AvatarGalaxy {
                 // changes.
                 batch.Begin(SpriteSortMode.Immediate, BlendState.NonPremultiplied);
                 batch.Draw(AssetLibrary.CubeCoinMarker, (this.scorePosition + this.CUBE_MARKER_OFFSET), null, this.colorWhite, 0f, Microsoft.Xna.Framework.Vector2.Zero, (this.Scale - 0.5f), SpriteEffects.None, 1f);
-                Fonts.DrawTextOutline(batch, Fonts.Impact24, ((object)(this.score)).ToString(), this.scorePosition, this.colorBlack, this.Scale, 1.4f);
+                Fonts.DrawTextOutline(batch, Fonts.Impact24, this.score.ToString(), this.scorePosition, this.colorBlack, this.Scale, 1.4f);
                 batch.DrawString(Fonts.Impact24, this.score, this.scorePosition, this.colorWhite, 0f, Microsoft.Xna.Framework.Vector2.Zero, this.Scale, SpriteEffects.None, 1f);
                 batch.End();
             }

@@ -45,8 +45,7 @@ namespace AvatarGalaxy
             // The device's rasterizer state is saved so it can be restored after the skyboxes,
             // which need culling off to be seen from inside.
             RasterizerState rasterizerState = GalaxyGame.getInstance().GraphicsDevice.RasterizerState;
-            RasterizerState noCull = RasterizerState.CullNone;
-            GalaxyGame.getInstance().GraphicsDevice.RasterizerState = noCull;
+            GalaxyGame.getInstance().GraphicsDevice.RasterizerState = RasterizerState.CullNone;
             GalaxyGame.getInstance().GraphicsDevice.BlendState = BlendState.AlphaBlend;
 
             // Order matters with alpha blending and no depth write: outer sky first, then the

@@ -183,7 +183,7 @@ namespace AvatarGalaxy
             h.Do(() =>
             {
                 Projectile star = h.Game.ProjectilePool[0].alloc();
-                star.Init(new GameTime(), (Player)null);
+                star.Init(new GameTime(), null);
                 star.Position = Me.Position + new Vector3(0, 3, 0);
                 h.Game.projectileManager.Add(star);
             });

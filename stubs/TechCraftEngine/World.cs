@@ -99,7 +99,7 @@ namespace TechCraftEngine.WorldEngine
             foreach (BlockSavable block in blockList)
             {
                 AddBlock((int)Math.Floor(block.Position.X), (int)Math.Floor(block.Position.Y),
-                    (int)Math.Floor(block.Position.Z), (BlockType)(byte)block.BlockTypeSimple);
+                    (int)Math.Floor(block.Position.Z), (BlockType)block.BlockTypeSimple);
             }
         }
 
