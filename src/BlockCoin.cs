@@ -73,7 +73,7 @@ namespace AvatarGalaxy
 						// The multiplier is between -5 and 5, so each particle moves along the
 						// diagonal (±0.15 at most per axis), and some may stay still.
 						int v = (rnd.Next(11)-5);
-						ParticleSystemManager.particleSystems[2].AddParticle(Position, COLLECT_PARTICLE_VELOCITY * v);
+						ParticleSystemManager.particleSystems[(int)ParticleSystemType.Aura].AddParticle(Position, COLLECT_PARTICLE_VELOCITY * v);
 					}
 				}
 			} else {

@@ -28,12 +28,12 @@ namespace AvatarGalaxy
             Position += Velocity;
 
             auraParticleCounter+= gameTime.ElapsedGameTime.Milliseconds;
-            // This emits at most one particle into system 3 per 50 ms of game time. The counter
+            // This emits at most one particle into the small aura system per 50 ms of game time. The counter
             // resets to 0, so any leftover time is dropped.
             if (auraParticleCounter > AURA_PARTICLE_DELAY)
             {
                 auraParticleCounter = 0;
-                ParticleSystemManager.particleSystems[3].AddParticle(Position, Vector3.Zero);
+                ParticleSystemManager.particleSystems[(int)ParticleSystemType.AuraSmall].AddParticle(Position, Vector3.Zero);
             }
 
             UpdateBounds();

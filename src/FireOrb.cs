@@ -42,7 +42,7 @@ namespace AvatarGalaxy {
             this.auraVelocity.X = this.rnd.Next(10) * 0.005f;
             this.auraVelocity.Y = this.rnd.Next(10) * 0.005f;
             this.auraVelocity.Z = this.rnd.Next(10) * 0.005f;
-            ParticleSystemManager.particleSystems[2].AddParticle((this.Position + (FireOrb.AURA_OFFSET + this.auraRandom)), this.auraVelocity);
+            ParticleSystemManager.particleSystems[(int)ParticleSystemType.Aura].AddParticle((this.Position + (FireOrb.AURA_OFFSET + this.auraRandom)), this.auraVelocity);
             base.Update(gameTime);
         }
         

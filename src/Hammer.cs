@@ -50,9 +50,7 @@ namespace AvatarGalaxy
             auraVelocity.Y = (rnd.Next(10) * 0.05f);
             auraVelocity.Z = (rnd.Next(10) * 0.05f);
 
-            // Index 2 in particleSystems is assumed to be the aura system; reordering that list
-            // would change the effect.
-            ParticleSystemManager.particleSystems[2].AddParticle(
+            ParticleSystemManager.particleSystems[(int)ParticleSystemType.Aura].AddParticle(
                 this.Position + AURA_OFFSET + auraRandom, auraVelocity);
             base.Update(gameTime);
         }

@@ -21,9 +21,8 @@ namespace AvatarGalaxy
             Matrix world = player.bonesWorldSpace[(int)BoneBinding];
             Vector3 position = Vector3.Transform(Vector3.Zero, world);
             
-            // Key 3 is auraSmall. One particle is added per draw, so the emission rate follows the
-            // frame rate.
-            ParticleSystemManager.particleSystems[3].AddParticle(position, Vector3.Zero);
+            // One particle is added per draw, so the emission rate follows the frame rate.
+            ParticleSystemManager.particleSystems[(int)ParticleSystemType.AuraSmall].AddParticle(position, Vector3.Zero);
             base.Draw(gameTime, player, view, projection);
         }
     }

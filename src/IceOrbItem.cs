@@ -82,7 +82,7 @@ namespace AvatarGalaxy
 					mesh.Draw();
 				}
 			}
-			ParticleSystemManager.particleSystems[5].AddParticle(worldPosition, Vector3.Zero);
+			ParticleSystemManager.particleSystems[(int)ParticleSystemType.IceAura].AddParticle(worldPosition, Vector3.Zero);
 		}
 	}
 }

@@ -250,7 +250,7 @@ namespace AvatarGalaxy
             }
 
             
-            ParticleSystemManager.particleSystems[6].AddParticle(this.worldPosition, Vector3.Zero);
+            ParticleSystemManager.particleSystems[(int)ParticleSystemType.FireAura].AddParticle(this.worldPosition, Vector3.Zero);
         }
     }
 

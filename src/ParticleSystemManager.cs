@@ -20,20 +20,20 @@ namespace AvatarGalaxy
         /// </summary>
         public ParticleSystemManager()
         {
-            particleSystems.Add(0, AssetLibrary.torchFire);
-            particleSystems.Add(1, AssetLibrary.fallingStar);
-            particleSystems.Add(2, AssetLibrary.aura);
-            particleSystems.Add(3, AssetLibrary.auraSmall);
-            particleSystems.Add(4, AssetLibrary.auraLarge);
-            particleSystems.Add(5, AssetLibrary.iceAura);
-            particleSystems.Add(6, AssetLibrary.fireAura);
-            particleSystems.Add(7, AssetLibrary.snow);
-            particleSystems.Add(11, AssetLibrary.buildingFragments);
-            particleSystems.Add(8, AssetLibrary.treadSmoke);
-            particleSystems.Add(9, AssetLibrary.treadSnow);
-            particleSystems.Add(10, AssetLibrary.wingDust);
-            particleSystems.Add(12, AssetLibrary.enemyEther);
-            particleSystems.Add(13, AssetLibrary.skullSmoke);
+            particleSystems.Add((int)ParticleSystemType.TorchFire, AssetLibrary.torchFire);
+            particleSystems.Add((int)ParticleSystemType.FallingStar, AssetLibrary.fallingStar);
+            particleSystems.Add((int)ParticleSystemType.Aura, AssetLibrary.aura);
+            particleSystems.Add((int)ParticleSystemType.AuraSmall, AssetLibrary.auraSmall);
+            particleSystems.Add((int)ParticleSystemType.AuraLarge, AssetLibrary.auraLarge);
+            particleSystems.Add((int)ParticleSystemType.IceAura, AssetLibrary.iceAura);
+            particleSystems.Add((int)ParticleSystemType.FireAura, AssetLibrary.fireAura);
+            particleSystems.Add((int)ParticleSystemType.Snow, AssetLibrary.snow);
+            particleSystems.Add((int)ParticleSystemType.BuildFragments, AssetLibrary.buildingFragments);
+            particleSystems.Add((int)ParticleSystemType.TreadSmoke, AssetLibrary.treadSmoke);
+            particleSystems.Add((int)ParticleSystemType.TreadSnow, AssetLibrary.treadSnow);
+            particleSystems.Add((int)ParticleSystemType.WingDust, AssetLibrary.wingDust);
+            particleSystems.Add((int)ParticleSystemType.EnemyEther, AssetLibrary.enemyEther);
+            particleSystems.Add((int)ParticleSystemType.SkullSmoke, AssetLibrary.skullSmoke);
         }
 
         public void Update(GameTime gameTime, Matrix view, Matrix projection, World blockWorld)

@@ -391,7 +391,7 @@ namespace AvatarGalaxy
                 portalRandom.Y = ((float)random.Next(7) - 3) * 0.07f;
                 portalRandom.Z = ((float)random.Next(7) - 3) * 0.07f;
                 portalTween.Update(gameTime);
-                ParticleSystemManager.particleSystems[4].AddParticle(Position + Player.MidPositionOffset + portalRandom, Vector3.Zero);
+                ParticleSystemManager.particleSystems[(int)ParticleSystemType.AuraLarge].AddParticle(Position + Player.MidPositionOffset + portalRandom, Vector3.Zero);
             }
         }
         public void Update(GameTime gameTime)
@@ -552,7 +552,7 @@ namespace AvatarGalaxy
                     AudioManager.Play(AvatarGalaxyAudio.Jump, 2);
                     // Eight dust particles at the feet mark the take-off.
                     for (int i = 0; i < 8; i++)
-                        ParticleSystemManager.particleSystems[8].AddParticle(FootPosition, Vector3.Zero); 
+                        ParticleSystemManager.particleSystems[(int)ParticleSystemType.TreadSmoke].AddParticle(FootPosition, Vector3.Zero); 
                 }
                 
                 // The stick must be pushed past 0.2 (flyForwardSpeed), which acts as the dead zone
@@ -832,7 +832,7 @@ namespace AvatarGalaxy
             {
                 treadSmokeTween.Update(gameTime);
                 if(!isJumping)
-                    ParticleSystemManager.particleSystems[8].AddParticle(FootPosition, Constants.Vec3Zero);
+                    ParticleSystemManager.particleSystems[(int)ParticleSystemType.TreadSmoke].AddParticle(FootPosition, Constants.Vec3Zero);
             }
 
             TestX.X = this.Velocity.X;

@@ -230,7 +230,7 @@ namespace AvatarGalaxy
             if (flameCounter > flameTime)
             {
                 flameCounter = 0;
-                ParticleSystemManager.particleSystems[1].AddParticle(Position, Vector3.Zero);
+                ParticleSystemManager.particleSystems[(int)ParticleSystemType.FallingStar].AddParticle(Position, Vector3.Zero);
             }
 
             // Movement is per frame, not scaled by elapsed time.

@@ -31,7 +31,7 @@ namespace AvatarGalaxy
 			// position.
 			Matrix bone = shark.bonesWorldSpace[(int)BoneBinding];
 			Vector3 worldPosition = Vector3.Transform(Vector3.Zero, bone);
-			ParticleSystemManager.particleSystems[13].AddParticle(worldPosition, Vector3.Zero);
+			ParticleSystemManager.particleSystems[(int)ParticleSystemType.SkullSmoke].AddParticle(worldPosition, Vector3.Zero);
 			// Scale is applied first, then the rotations, then the offset. This puts the offset in
 			// unscaled units relative to the bone.
 			WorldOffset = 

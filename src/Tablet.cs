@@ -37,7 +37,7 @@ namespace AvatarGalaxy {
             auraVelocity.Z = rnd.Next(10) * 0.05f;
             // Adds one particle every frame, so the aura's density follows the frame rate. Index 2
             // must be the aura particle system.
-            ParticleSystemManager.particleSystems[2].AddParticle(this.Position + AURA_OFFSET + auraRandom, auraVelocity);
+            ParticleSystemManager.particleSystems[(int)ParticleSystemType.Aura].AddParticle(this.Position + AURA_OFFSET + auraRandom, auraVelocity);
             base.Update(gameTime);
         }
 
