@@ -77,7 +77,7 @@ namespace AvatarGalaxy
  
             // Add object to the world
             blockWorld.AddBlock((int)position.X, (int)position.Y, (int)position.Z, BlockType.SimpleBuild);
-            AudioManager.Play(AvatarGalaxyAudio.Hammer, 2);
+            AudioManager.Play(AvatarGalaxyAudio.Hammer, AvatarGalaxyAudio.Player);
 
             // Total Fragments
             int totalFragmentCount = random.Next(2, 8);

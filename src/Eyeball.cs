@@ -181,7 +181,7 @@ namespace AvatarGalaxy
                     !throwTriggered)
                 {
                     throwTriggered = true;
-                    AudioManager.Play(AvatarGalaxyAudio.Woosh, 16);
+                    AudioManager.Play(AvatarGalaxyAudio.Woosh, AvatarGalaxyAudio.Enemy);
                     Projectile projectile = GalaxyGame.getInstance().ProjectilePool[(byte)ProjectileType.EyeFire].alloc();
                     // The shot aims at the player's midpoint, not at the feet, and the direction
                     // is normalized.

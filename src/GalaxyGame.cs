@@ -377,7 +377,7 @@ namespace AvatarGalaxy
         /// </summary>
         public void continueSelected(GameScreen screen, MenuEntrySelectedEventArgs e)
         {
-            AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
+            AudioManager.Play(AvatarGalaxyAudio.MenuMove, AvatarGalaxyAudio.Menu);
             screenManager.Visible = false;
             screenManager.Enabled = false;
             screenManager.RemoveScreen(screen);            

@@ -86,14 +86,14 @@ namespace AvatarGalaxy
 
         public void MusicToggleSelected(object sender, MenuEntrySelectedEventArgs e)
         {
-            AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
+            AudioManager.Play(AvatarGalaxyAudio.MenuMove, AvatarGalaxyAudio.Menu);
             GalaxyGame.getInstance().musicManager.AdjustVolume();
             musicToggleEntry.Text = "Music Volume: " + GalaxyGame.getInstance().musicManager.Step;
         }
 
         public void YSelected(Object sender, MenuEntrySelectedEventArgs e)
         {
-            AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
+            AudioManager.Play(AvatarGalaxyAudio.MenuMove, AvatarGalaxyAudio.Menu);
             // Settings.yControl toggles between 1 and -1, and adjustHeight multiplies by it.
             Settings.yControl = Settings.yControl == 1 ? -1 : 1;
 
@@ -101,14 +101,14 @@ namespace AvatarGalaxy
 
         public void XZSelected(Object sender, MenuEntrySelectedEventArgs e)
         {
-            AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
+            AudioManager.Play(AvatarGalaxyAudio.MenuMove, AvatarGalaxyAudio.Menu);
             Settings.xzControl = Settings.xzControl == 1 ? -1 : 1;
 
         }
 
         public void ControlsSelected(Object sender, MenuEntrySelectedEventArgs e)
         {
-            AudioManager.Play(AvatarGalaxyAudio.MenuSelect, 4);
+            AudioManager.Play(AvatarGalaxyAudio.MenuSelect, AvatarGalaxyAudio.Menu);
             // Pushes the single shared Controls instance from ScreenConstants, so Init must run
             // before this.
             this.ScreenManager.AddScreen(ScreenConstants.screenMap[Screens.Controls]);
@@ -116,7 +116,7 @@ namespace AvatarGalaxy
 
         public void BackSelected(object sender, EventArgs e)
         {
-            AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
+            AudioManager.Play(AvatarGalaxyAudio.MenuMove, AvatarGalaxyAudio.Menu);
             ExitScreen();
         }
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)

@@ -23,7 +23,7 @@ namespace AvatarGalaxy
 
         public void backSelected(object sender, MenuEntrySelectedEventArgs e)
         {
-            AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
+            AudioManager.Play(AvatarGalaxyAudio.MenuMove, AvatarGalaxyAudio.Menu);
             ExitScreen();
         }
 

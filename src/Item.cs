@@ -95,7 +95,7 @@ namespace AvatarGalaxy
         /// </summary>
         public void SetSeekTarget()
         {
-            AudioManager.Play(AvatarGalaxyAudio.Target, 2);
+            AudioManager.Play(AvatarGalaxyAudio.Target, AvatarGalaxyAudio.Player);
             seeking = true;
             seekCounter = 0;
             // Velocity is 10% of the offset per frame, so a target 5 units away gives a first step
@@ -170,7 +170,7 @@ namespace AvatarGalaxy
 
         public override void Throw(Player player)
         {
-            AudioManager.Play(AvatarGalaxyAudio.Fireball, 2);
+            AudioManager.Play(AvatarGalaxyAudio.Fireball, AvatarGalaxyAudio.Player);
             boomarangTween.Reset();
             
             inHand = false;

@@ -69,7 +69,7 @@ namespace AvatarGalaxy
                 // Placeholder rows have no AvailableNetworkSession, so joining them is skipped.
                 if (!selected.Key.Equals(NO_SESSION_KEY))//If a game is selected
                 {
-                    AudioManager.Play(AvatarGalaxyAudio.MenuSelect, 4);
+                    AudioManager.Play(AvatarGalaxyAudio.MenuSelect, AvatarGalaxyAudio.Menu);
                     JoinSession(selected);
                 }
                
@@ -78,7 +78,7 @@ namespace AvatarGalaxy
             //Exit screen if back
 			if (InputManager.IsActionTriggered(InputManager.Action.Back))
 			{
-				AudioManager.Play( AvatarGalaxyAudio.MenuMove, 4 );
+				AudioManager.Play( AvatarGalaxyAudio.MenuMove, AvatarGalaxyAudio.Menu );
                 // The session is ended before leaving, so backing out does not leave a network
                 // session open.
                 GalaxyGame.getInstance().endSession();

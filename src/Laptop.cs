@@ -157,14 +157,14 @@ namespace AvatarGalaxy
                 {
                     if (InputManager.IsGamePadDPadUpTriggered() || InputManager.IsGamePadLeftStickUpTriggered())
                     {
-                        AudioManager.Play(AvatarGalaxyAudio.Beep, 4);
+                        AudioManager.Play(AvatarGalaxyAudio.Beep, AvatarGalaxyAudio.Menu);
                         // Selection wraps: up past Antum returns to HomeWorld, and down from
                         // HomeWorld goes to Antum.
                         selectedPlanet = selectedPlanet == PlanetType.Antum ? PlanetType.HomeWorld : (PlanetType)((byte)selectedPlanet + 1);
                     }
                     else if (InputManager.IsGamePadDPadDownTriggered() || InputManager.IsGamePadLeftStickDownTriggered())
                     {
-                        AudioManager.Play(AvatarGalaxyAudio.Beep, 4);
+                        AudioManager.Play(AvatarGalaxyAudio.Beep, AvatarGalaxyAudio.Menu);
                         selectedPlanet = selectedPlanet == PlanetType.HomeWorld ? PlanetType.Antum : (PlanetType)((byte)selectedPlanet - 1);
                     }
  
@@ -310,8 +310,8 @@ namespace AvatarGalaxy
                 TransitionManager transitionManager = GalaxyGame.getInstance().gameManager.transitionManager;
                 transitionManager.TransitionToPlanet(this.selectedPlanet);
 
-                AudioManager.Play(AvatarGalaxyAudio.Accept, 4);
-                AudioManager.Play(AvatarGalaxyAudio.Portal, 2);
+                AudioManager.Play(AvatarGalaxyAudio.Accept, AvatarGalaxyAudio.Menu);
+                AudioManager.Play(AvatarGalaxyAudio.Portal, AvatarGalaxyAudio.Player);
                 this.EndDialog();
             }
         }

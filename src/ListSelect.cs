@@ -104,7 +104,7 @@ namespace AvatarGalaxy
                 if(index < items.Count - 1)
                 {
                     index++;
-                    AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
+                    AudioManager.Play(AvatarGalaxyAudio.MenuMove, AvatarGalaxyAudio.Menu);
                 }
             }
             else
@@ -112,7 +112,7 @@ namespace AvatarGalaxy
                 if(index > 0)
                 {
                     index--;
-                    AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
+                    AudioManager.Play(AvatarGalaxyAudio.MenuMove, AvatarGalaxyAudio.Menu);
                 }
             }
         }

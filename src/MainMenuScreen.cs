@@ -155,7 +155,7 @@ namespace AvatarGalaxy
                     // first.
                     if (GamePad.GetState(playerId).Buttons.Start == ButtonState.Pressed || InputManager.IsKeyTriggered(Keys.Enter))
                     {
-                        AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
+                        AudioManager.Play(AvatarGalaxyAudio.MenuMove, AvatarGalaxyAudio.Menu);
                         string username = playerId.ValidGamerTag();
 
                         //if there is no such player
@@ -168,7 +168,7 @@ namespace AvatarGalaxy
                         //start game.
                         else
                         {
-                            AudioManager.Play(AvatarGalaxyAudio.PressStart, 4);
+                            AudioManager.Play(AvatarGalaxyAudio.PressStart, AvatarGalaxyAudio.Menu);
                             
                             // Input is bound to this pad and the state is switched, so from the
                             // next update HandleInput routes to HandleMainMenuInput.
@@ -224,7 +224,7 @@ namespace AvatarGalaxy
             // Move to the previous menu entry?
             if (InputManager.IsActionTriggered(InputManager.Action.CursorUp) || InputManager.IsActionTriggered(InputManager.Action.CursorLeft))
             {
-                AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
+                AudioManager.Play(AvatarGalaxyAudio.MenuMove, AvatarGalaxyAudio.Menu);
                 selectedEntry--;
 
                 // Wraps around: up from the first entry goes to the last, and down from the last
@@ -238,7 +238,7 @@ namespace AvatarGalaxy
             // Move to the next menu entry?
             if (InputManager.IsActionTriggered(InputManager.Action.CursorDown) || InputManager.IsActionTriggered(InputManager.Action.CursorRight))
             {
-                AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
+                AudioManager.Play(AvatarGalaxyAudio.MenuMove, AvatarGalaxyAudio.Menu);
                 selectedEntry++;
 
                 if (selectedEntry >= MenuEntries.Count)
@@ -250,7 +250,7 @@ namespace AvatarGalaxy
             // Accept the selected menu entry?
             if (InputManager.IsActionTriggered(InputManager.Action.Ok))
             {
-                AudioManager.Play(AvatarGalaxyAudio.MenuSelect, 4);
+                AudioManager.Play(AvatarGalaxyAudio.MenuSelect, AvatarGalaxyAudio.Menu);
                 OnSelectEntry(selectedEntry);
             }
 

@@ -35,13 +35,13 @@ namespace AvatarGalaxy
         {
             if (InputManager.IsActionTriggered(InputManager.Action.CursorUp))
             {
-                AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
+                AudioManager.Play(AvatarGalaxyAudio.MenuMove, AvatarGalaxyAudio.Menu);
                 selectedEntry = selectedEntry > 0 ? selectedEntry - 1 : menuEntries.Count - 1;
                 OnSelectMove(selectedEntry);
             }
             if (InputManager.IsActionTriggered(InputManager.Action.CursorDown))
             {
-                AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
+                AudioManager.Play(AvatarGalaxyAudio.MenuMove, AvatarGalaxyAudio.Menu);
                 selectedEntry = selectedEntry < menuEntries.Count - 1 ? selectedEntry + 1 : 0;
                 OnSelectMove(selectedEntry);
             }

@@ -156,7 +156,7 @@ namespace AvatarGalaxy
         /// </summary>
         public void EndOnlineSession(object sender, MenuEntrySelectedEventArgs e)
         {
-            AudioManager.Play(AvatarGalaxyAudio.MenuSelect, 4);
+            AudioManager.Play(AvatarGalaxyAudio.MenuSelect, AvatarGalaxyAudio.Menu);
             // End session
             GalaxyGame.getInstance().endSession();
             // This screen closes right after the session ends, so it is never shown with a stale
@@ -169,7 +169,7 @@ namespace AvatarGalaxy
         /// </summary>
         public void CreateSessionSelected(object sender, MenuEntrySelectedEventArgs e)
         {
-            AudioManager.Play(AvatarGalaxyAudio.MenuSelect, 4);
+            AudioManager.Play(AvatarGalaxyAudio.MenuSelect, AvatarGalaxyAudio.Menu);
 
             // Add session
             ScreenManager.AddScreen(hostGameScreen);
@@ -180,7 +180,7 @@ namespace AvatarGalaxy
         /// </summary>
         public void JoinSessionSelected(object sender, MenuEntrySelectedEventArgs e)
         {
-            AudioManager.Play(AvatarGalaxyAudio.MenuSelect, 4);
+            AudioManager.Play(AvatarGalaxyAudio.MenuSelect, AvatarGalaxyAudio.Menu);
             ScreenManager.AddScreen(new JoinGameScreen(this));
         }
 
@@ -190,7 +190,7 @@ namespace AvatarGalaxy
         /// </summary>
         public void BackSelected(object sender, EventArgs e)
         {
-            AudioManager.Play(AvatarGalaxyAudio.MenuSelect, 4);
+            AudioManager.Play(AvatarGalaxyAudio.MenuSelect, AvatarGalaxyAudio.Menu);
             ExitScreen();
         }
         #endregion Handle Input

@@ -232,7 +232,7 @@ namespace AvatarGalaxy
             if ((InputManager.IsActionTriggered(InputManager.Action.CursorUp))
                 || InputManager.IsActionTriggered(InputManager.Action.CursorLeft))
             {
-                AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
+                AudioManager.Play(AvatarGalaxyAudio.MenuMove, AvatarGalaxyAudio.Menu);
                 selectedEntry--;
 
                 if (selectedEntry < 0)
@@ -244,7 +244,7 @@ namespace AvatarGalaxy
             if ((InputManager.IsActionTriggered(InputManager.Action.CursorDown))
                 || InputManager.IsActionTriggered(InputManager.Action.CursorRight))
             {
-                AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
+                AudioManager.Play(AvatarGalaxyAudio.MenuMove, AvatarGalaxyAudio.Menu);
                 selectedEntry++;
 
                 if (selectedEntry >= MenuEntries.Count)
@@ -255,7 +255,7 @@ namespace AvatarGalaxy
             #region Enter a selection
             if (InputManager.IsActionTriggered(InputManager.Action.Ok))
             {
-                AudioManager.Play(AvatarGalaxyAudio.MenuSelect, 4);
+                AudioManager.Play(AvatarGalaxyAudio.MenuSelect, AvatarGalaxyAudio.Menu);
                 OnSelectEntry(selectedEntry);
             }
             #endregion
@@ -298,7 +298,7 @@ namespace AvatarGalaxy
             if ((InputManager.IsActionTriggered(InputManager.Action.CursorUp))
                || InputManager.IsActionTriggered(InputManager.Action.CursorLeft))
             {
-                AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
+                AudioManager.Play(AvatarGalaxyAudio.MenuMove, AvatarGalaxyAudio.Menu);
                 // Up increases the index and wraps past the last relic (5) to 0; this assumes relic types
                 // run from 0 to 5.
                 relicScreen.selectedRelic++;
@@ -309,7 +309,7 @@ namespace AvatarGalaxy
             if ((InputManager.IsActionTriggered(InputManager.Action.CursorDown))
                 || InputManager.IsActionTriggered(InputManager.Action.CursorRight))
             {
-                AudioManager.Play(AvatarGalaxyAudio.MenuMove, 4);
+                AudioManager.Play(AvatarGalaxyAudio.MenuMove, AvatarGalaxyAudio.Menu);
                 relicScreen.selectedRelic--;
                 relicScreen.selectedRelic = (relicScreen.selectedRelic < 0) ? 5 : relicScreen.selectedRelic;
             }

@@ -497,7 +497,7 @@ namespace AvatarGalaxy
                     }
                     else
                     {
-                        AudioManager.Play(AvatarGalaxyAudio.MissingRelic, 2);
+                        AudioManager.Play(AvatarGalaxyAudio.MissingRelic, AvatarGalaxyAudio.Player);
                     }
                         
                 }
@@ -518,7 +518,7 @@ namespace AvatarGalaxy
                     }
                     else
                     {
-                        AudioManager.Play(AvatarGalaxyAudio.MissingRelic, 2);
+                        AudioManager.Play(AvatarGalaxyAudio.MissingRelic, AvatarGalaxyAudio.Player);
                     }
                       
                 }
@@ -539,7 +539,7 @@ namespace AvatarGalaxy
                     }
                     else
                     {
-                        AudioManager.Play(AvatarGalaxyAudio.MissingRelic, 2);
+                        AudioManager.Play(AvatarGalaxyAudio.MissingRelic, AvatarGalaxyAudio.Player);
                     }
                     
                 }
@@ -549,7 +549,7 @@ namespace AvatarGalaxy
                     uninteruptableAnimations[(int)PlayerAnimationType.Jump].Reset();
                     this.isJumping = true;
                     this.jumpUpComplete = false;
-                    AudioManager.Play(AvatarGalaxyAudio.Jump, 2);
+                    AudioManager.Play(AvatarGalaxyAudio.Jump, AvatarGalaxyAudio.Player);
                     // Eight dust particles at the feet mark the take-off.
                     for (int i = 0; i < 8; i++)
                         ParticleSystemManager.particleSystems[(int)ParticleSystemType.TreadSmoke].AddParticle(FootPosition, Vector3.Zero); 
@@ -582,7 +582,7 @@ namespace AvatarGalaxy
                     if (Velocity.Y == 0 && GalaxyGame.getInstance().galaxyAudio.canPlay(RepeatableSounds.WalkingSound))
                     {
                         Audio next = AvatarGalaxyAudio.FootstepsQueue.GetAudio();
-                        AudioManager.Play(next, 2);
+                        AudioManager.Play(next, AvatarGalaxyAudio.Player);
                     }
                 }
                 else 
