@@ -121,7 +121,7 @@ namespace AvatarGalaxy
                 // enum to select between (Local, SystemLink, and PlayerMatch) if there where 
                 // more than one type of session currently running.
                 AvailableNetworkSessionCollection availableSessions =
-                NetworkSession.Find(NetworkSessionType.PlayerMatch, 1, null);
+                NetworkSession.Find(NetworkSessionType.PlayerMatch, Constants.MAX_LOCAL_GAMERS, null);
 
                 if (availableSessions == null || availableSessions.Count < 1)
                 {

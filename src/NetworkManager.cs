@@ -50,7 +50,7 @@ namespace AvatarGalaxy
 				// Any previous session is ended first so its handlers and gamers don't carry over
 				// into the new one.
 				GalaxyGame.getInstance().endSession();
-				GalaxyGame.getInstance().networkSession = NetworkSession.Create(NetworkSessionType.PlayerMatch, 1, GalaxyGame.getInstance().multiPlayerSettings.gamerCount);
+				GalaxyGame.getInstance().networkSession = NetworkSession.Create(NetworkSessionType.PlayerMatch, Constants.MAX_LOCAL_GAMERS, GalaxyGame.getInstance().multiPlayerSettings.gamerCount);
 				GalaxyGame.getInstance().networkSession.GamerJoined += GamerJoinedEventHandler;
 				GalaxyGame.getInstance().networkSession.GamerLeft += GamerLeftEventHandler;
 				GalaxyGame.getInstance().networkSession.SessionEnded += SessionEndedEventHandler;
@@ -144,16 +144,16 @@ namespace AvatarGalaxy
 						GalaxyGame.getInstance().players[sender.Gamertag] = remotePlayer;
 					}
 					
-					if (identifier == 70) {
+					if (identifier == Constants.PLAYER_FRAGGED) {
 						GalaxyGame.getInstance().gameManager.notifications.AddNotification(NotifyType.FRAG, sender.Gamertag);
 					}
-					if (identifier == 9) {
+					if (identifier == Constants.AVATAR_REQUESTED) {
 						requests.Add(new AvatarRequest(RequestType.Avatar, sender));
 					}
-					if (identifier == 1) {
+					if (identifier == Constants.AVATAR_DESC) {
 						readPlayerInfo(remotePlayer);
 					}
-					if (identifier == 6) {
+					if (identifier == Constants.BLOCK_WORLD_BUILD) {
 						World world = GalaxyGame.getInstance().gameManager.currentPlanet.world;
 						// Layout is a count byte, then count pairs of a block-type byte and a
 						// Vector3. Every field has to be read, even the unused type, to keep the
@@ -165,10 +165,10 @@ namespace AvatarGalaxy
 							GalaxyGame.getInstance().blockManager.Build(position, false);
 						}
 					}
-					if (identifier == 14) {
+					if (identifier == Constants.PLAYER_HIT) {
 						remotePlayer.stars();
 					}
-					if (identifier == 11) {
+					if (identifier == Constants.PLAYER_WORLD) {
 						//command representing a position update - DON'T SEND AS RELIABLE COMMAND
 						remotePlayer.AvatarYaw = packetReader.ReadSingle();
 						remotePlayer.NetworkTargetPosition = packetReader.ReadVector3();
@@ -183,10 +183,10 @@ namespace AvatarGalaxy
 							if (remoteAnim == PlayerAnimationType.Throw) {
 								// Restarting the matching uninterruptable animation lets a new
 								// throw or faint replay from the start.
-								remotePlayer.uninteruptableAnimations[11].Reset();
+								remotePlayer.uninteruptableAnimations[(int)PlayerAnimationType.Throw].Reset();
 							} else if (remoteAnim == PlayerAnimationType.Faint) {
 								remotePlayer.fragged = true;
-								remotePlayer.uninteruptableAnimations[8].Reset();
+								remotePlayer.uninteruptableAnimations[(int)PlayerAnimationType.Faint].Reset();
 							} else {
 								remotePlayer.fragged = false;
 							}
@@ -205,11 +205,11 @@ namespace AvatarGalaxy
 			if (player.avatarDescription == null || player.avatarRenderer == null || !player.avatarDescription.IsValid) {
 				// The avatar description is always a fixed 1021 bytes. The bytes are read even
 				// when they are not needed, so the following data stays aligned.
-				byte[] AvatarDescriptionData = packetReader.ReadBytes(1021);
+				byte[] AvatarDescriptionData = packetReader.ReadBytes(Constants.AVATAR_DESCRIPTION_LENGTH);
 				player.avatarDescription = new AvatarDescription(AvatarDescriptionData);
 				player.avatarRenderer = new AvatarRenderer(player.avatarDescription);
 			} else {
-				packetReader.ReadBytes(1021);
+				packetReader.ReadBytes(Constants.AVATAR_DESCRIPTION_LENGTH);
 			}
 		}
 		
@@ -236,9 +236,9 @@ namespace AvatarGalaxy
 					//eating the carrot; let's catch all incoming packets
 					ReadIncomingPackets(gamer);
 					//check to see if we've hit our update interval for position
-					if (posFreqCounter > 100) {
+					if (posFreqCounter > Constants.POSITION_SEND_FREQ) {
 						posFreqCounter = 0;
-						packetWriter.Write((byte)11);
+						packetWriter.Write(Constants.PLAYER_WORLD);
 						packetWriter.Write(GalaxyGame.getInstance().controllingPlayer.AvatarYaw);
 						packetWriter.Write(GalaxyGame.getInstance().controllingPlayer.Position);
 						packetWriter.Write(GalaxyGame.getInstance().controllingPlayer.Velocity);//this isn't really necisary but to assist in dead reckoning other players
@@ -252,9 +252,9 @@ namespace AvatarGalaxy
 						foreach (Request r in requests) {
 							r.writeResponse(gamer, packetWriter);
 						}					
-						if (scoreFreqCounter > 1200) {
+						if (scoreFreqCounter > Constants.SCORE_SEND_FREQ) {
 							scoreFreqCounter = 0;
-							packetWriter.Write((byte)15);
+							packetWriter.Write(Constants.PLAYER_SCORE);
 							packetWriter.Write(GalaxyGame.getInstance().progressData.Score);
 							gamer.SendData(packetWriter, sendOptions);
 						}
@@ -264,7 +264,7 @@ namespace AvatarGalaxy
 						
 						if (GalaxyGame.getInstance().controllingPlayer.Hit) {
 							// The hit goes out as its own packet, like the messages above.
-							packetWriter.Write((byte)14);
+							packetWriter.Write(Constants.PLAYER_HIT);
 							gamer.SendData(packetWriter, sendOptions);
 						}
 						
@@ -281,7 +281,7 @@ namespace AvatarGalaxy
 				// avatarRequested makes sure a request goes out only once per player, even if the
 				// description never arrives.
 				if (player.avatarDescription == null && !player.avatarRequested) { //If we don't know remote players avatar, lets ask for it.
-					packetWriter.Write((byte)9);
+					packetWriter.Write(Constants.AVATAR_REQUESTED);
 					gamer.SendData(packetWriter, SendDataOptions.ReliableInOrder);	//send important messages in the reliable channel
 					player.avatarRequested = true;
 				}	
@@ -310,8 +310,8 @@ namespace AvatarGalaxy
 				// Only id 70 (frag) is forwarded; any other queued byte is dropped when the list
 				// is cleared.
 				foreach (byte b in messages) {
-					if (b == 70) {
-						packetWriter.Write((byte)70);
+					if (b == (byte)NetworkMessageTypes.Fragged) {
+						packetWriter.Write(Constants.PLAYER_FRAGGED);
 						gamer.SendData(packetWriter, sendOptions);
 					}
 				}
@@ -327,10 +327,10 @@ namespace AvatarGalaxy
 				// At most 8 entries go into one packet, so the count always fits the single byte
 				// written below. Entries are marked as written here; they are not removed from the
 				// queue here.
-				if (count > 8) {
-					count = 8;
+				if (count > Constants.MAX_BLOCK_CHANGE_PER_PACKET) {
+					count = Constants.MAX_BLOCK_CHANGE_PER_PACKET;
 				}
-				packetWriter.Write((byte)6);
+				packetWriter.Write(Constants.BLOCK_WORLD_BUILD);
 				packetWriter.Write((byte)count);
 				for (int i = 0; i < count; i++) { //Send up to 8 block build commands per frame.
 					BlockEvent blockEvent = blockManager.networkBlockBuildEventQueue[i];
