@@ -214,7 +214,7 @@ namespace AvatarGalaxy
                 Matrix body = Matrix.CreateRotationY(Yaw);
                 Direction = Vector3.Transform(ThirdPersonOffset, body);
                 // Below a head height of -5 the camera stops following and stays put.
-                if (player.HeadPosition.Y > -5)
+                if (player.HeadPosition.Y > Constants.Y_THRESHHOLD)
                 {
                     Position = Direction + player.HeadPosition;
                 }

@@ -130,8 +130,8 @@ namespace AvatarGalaxy
         public bool CheckSafe(Vector3 position)
         {
             bool safe = false;
-            if (position.X >= 0 && position.Y >= 0 && position.Z >= 0 &&
-                position.X <= 127 && position.Y <= 56 && position.Z <= 127)
+            if (position.X >= Constants.WORLD_BUILD_MIN_XYZ && position.Y >= Constants.WORLD_BUILD_MIN_XYZ && position.Z >= Constants.WORLD_BUILD_MIN_XYZ &&
+                position.X <= Constants.WORLD_BUILD_MAX_XZ && position.Y <= Constants.WORLD_BUILD_MAX_Y && position.Z <= Constants.WORLD_BUILD_MAX_XZ)
             {
                 safe = true;
             }

@@ -159,7 +159,7 @@ namespace AvatarGalaxy
         public static Vector3[] surroundingGridOffsets = new Vector3[8];
         public static Vector3[] adjecentOffsets = new Vector3[4];
         public static Vector3[] adjecentBelowOffsets = new Vector3[4];
-        public static Vector3[] boundingGrid = new Vector3[26];
+        public static Vector3[] boundingGrid = new Vector3[BOUNDING_BLOCK_COUNT];
         /// <summary>
         /// Must match boundingGrid's length: 9 top + 9 bottom + 8 around = 26.
         /// </summary>

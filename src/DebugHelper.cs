@@ -11,7 +11,7 @@ namespace AvatarGalaxy
         /// Holds four text rows, each 30 pixels apart; drawing info for more than four players
         /// would index past the end of the array.
         /// </summary>
-        static Vector2[] playerDebugPos = new Vector2[4];
+        static Vector2[] playerDebugPos = new Vector2[Constants.MAX_PLAYERS];
 
         /// <summary>
         /// Init must run before DrawDebugInfo, or every row is drawn at the zero position.

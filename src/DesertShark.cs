@@ -150,7 +150,7 @@ namespace AvatarGalaxy {
                         // bone matrices from Draw.
                         Matrix skinMatrix = bonesWorldSpace[(int)skullItem.BoneBinding];
                         Vector3 position = Vector3.Transform(Vector3.Zero, skinMatrix);
-                        Projectile projectile = GalaxyGame.getInstance().ProjectilePool[2].alloc();
+                        Projectile projectile = GalaxyGame.getInstance().ProjectilePool[(byte)ProjectileType.DesertSkull].alloc();
                         // Aimed at the player's mid-body, not the feet, then normalised so the
                         // projectile sets its own speed.
                         Vector3 velocity = player.Position + Player.MidPositionOffset - position;

@@ -14,7 +14,7 @@ namespace AvatarGalaxy
 
         public override void Init(GameTime gameTime, Vector3 Position, Vector3 Velocity)
         {
-            Id = 1;
+            Id = (int)ProjectileType.EyeFire;
 
             this.Position = Position;
             // Speed is applied once here, so Velocity stays scaled for the life of the projectile.

@@ -49,7 +49,7 @@ namespace AvatarGalaxy {
         public override void Draw(GameTime gameTime, Matrix view, Matrix projection) {
             // Scale first, then a half turn about Y, then translate. In the reverse order the
             // rotation and scale would also move the position.
-            Matrix worldMatrix = (Matrix.CreateScale(this.Scale) * (Matrix.CreateRotationY(3.1415927f) * Matrix.CreateTranslation(this.Position.X, this.Position.Y, this.Position.Z)));
+            Matrix worldMatrix = (Matrix.CreateScale(this.Scale) * (Matrix.CreateRotationY(MathHelper.Pi) * Matrix.CreateTranslation(this.Position.X, this.Position.Y, this.Position.Z)));
             for (int i = 0; (i < AssetLibrary.fireOrb.Meshes.Count); i = (i + 1)) {
                 ModelMesh mesh = AssetLibrary.fireOrb.Meshes[i];
                 foreach (BasicEffect effect in mesh.Effects) {

@@ -325,7 +325,7 @@ namespace AvatarGalaxy
             // Layer depth is 1 - y/720, so text lower on a 720-pixel-tall screen gets a smaller
             // depth. For example, y = 360 gives 0.5. This only changes draw order when the batch
             // sorts by depth.
-            spriteBatch.DrawString(font, text, drawPosition, color, 0, Vector2.Zero, 1, SpriteEffects.None, 1.0f - position.Y / 720.0f);
+            spriteBatch.DrawString(font, text, drawPosition, color, 0, Vector2.Zero, 1, SpriteEffects.None, 1.0f - position.Y / Constants.SCREEN_RECT.Height);
         }
 
         public static void DrawCenteredText(SpriteBatch spriteBatch, SpriteFont font,
@@ -345,7 +345,7 @@ namespace AvatarGalaxy
             // when scaled. For example, a width of 100 at scale 0.5 gives an offset of 25.
             Vector2 drawPosition = new Vector2(position.X - (int)(size.X / 2 * scale), position.Y - (int)(size.Y / 2 * scale));
 
-            spriteBatch.DrawString(font, text, drawPosition, color, 0, Vector2.Zero, scale, SpriteEffects.None, 1.0f - position.Y / 720.0f);
+            spriteBatch.DrawString(font, text, drawPosition, color, 0, Vector2.Zero, scale, SpriteEffects.None, 1.0f - position.Y / Constants.SCREEN_RECT.Height);
 
         }
 

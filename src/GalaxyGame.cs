@@ -65,8 +65,8 @@ namespace AvatarGalaxy
         /// </summary>
         public GalaxyGame()
         {
-            Graphics.PreferredBackBufferWidth = 1280;
-            Graphics.PreferredBackBufferHeight = 720;
+            Graphics.PreferredBackBufferWidth = Constants.SCREEN_RECT.Width;
+            Graphics.PreferredBackBufferHeight = Constants.SCREEN_RECT.Height;
             Content.RootDirectory = "Content";
 
             bloom = new BloomComponent(this);
@@ -227,10 +227,10 @@ namespace AvatarGalaxy
             musicManager.LoadContent(Content);
 
             // Each pool holds 100 preallocated projectiles of one kind and uses the factory to
-            // create them. Pool index 0 is falling stars, 1 is eye fire, 2 is desert skulls.
-            ProjectilePool[0] = new Pool<Projectile>(new Projectile[100], Projectile.CreateFallingStar);
-            ProjectilePool[1] = new Pool<Projectile>(new Projectile[100], Projectile.CreateEyeFire);
-            ProjectilePool[2] = new Pool<Projectile>(new Projectile[100], Projectile.CreateDesertSkull);
+            // create them.
+            ProjectilePool[(byte)ProjectileType.FallingStarProjectile] = new Pool<Projectile>(new Projectile[100], Projectile.CreateFallingStar);
+            ProjectilePool[(byte)ProjectileType.EyeFire] = new Pool<Projectile>(new Projectile[100], Projectile.CreateEyeFire);
+            ProjectilePool[(byte)ProjectileType.DesertSkull] = new Pool<Projectile>(new Projectile[100], Projectile.CreateDesertSkull);
             BlockBuildPool = new Pool<BlockBuildEvent>(new BlockBuildEvent[50], BlockBuildEvent.CreateEvent);
 
             controllingPlayer = new Player();
@@ -302,10 +302,10 @@ namespace AvatarGalaxy
 
             gameManager.Update(gameTime);
 
-            // Start toggles pause only when the state's numeric value is above 2, so states at or
-            // below that value in the GameState enum ignore it. Both branches reset the pause menu
-            // first, so it opens at its initial state.
-            if (InputManager.IsGamePadStartTriggered() && (int)getInstance().gameManager.gameState > 2)
+            // Start toggles pause only in the states listed after MainMenu in the GameState enum,
+            // so the earlier states ignore it. Both branches reset the pause menu first, so it
+            // opens at its initial state.
+            if (InputManager.IsGamePadStartTriggered() && (int)getInstance().gameManager.gameState > (int)GameState.MainMenu)
             {
                 if (getInstance().gameManager.gameState == GameState.Paused)
                 {

@@ -18,7 +18,7 @@ namespace AvatarGalaxy
         /// <summary>
         /// Slides the screen down by its Value while it transitions off.
         /// </summary>
-        public Tween transitionOffTween = new Tween(0, 720, 0.25f, new Function(Function.In));
+        public Tween transitionOffTween = new Tween(0, Constants.SCREEN_RECT.Height, 0.25f, new Function(Function.In));
 
         bool otherScreenHasFocus;
 

@@ -140,7 +140,7 @@ namespace AvatarGalaxy
                 // A null player marks the projectile as a falling star with no owner; it is taken
                 // from pool 0 and must be handed to the projectile manager to be updated and
                 // drawn.
-                Projectile projectile = GalaxyGame.getInstance().ProjectilePool[0].alloc();
+                Projectile projectile = GalaxyGame.getInstance().ProjectilePool[(byte)ProjectileType.FallingStarProjectile].alloc();
                 projectile.Init(gameTime, null);
                 GalaxyGame.getInstance().projectileManager.Add(projectile);
             }

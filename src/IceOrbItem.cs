@@ -18,7 +18,7 @@ namespace AvatarGalaxy
 			Offset = new Vector3(-0.01f, 0f, 0.01f);
 			DefaultRotation = new Vector3(0, 0, 0);
 			Scale = 0.04f;
-			BoneBinding = (AvatarBone)49;
+			BoneBinding = AvatarBone.PropRight;
 		}
 	
 		/// <summary>

@@ -165,7 +165,7 @@ namespace AvatarGalaxy
             Offset = new Vector3(-0.01f, 0.0f, 0.01f);
             DefaultRotation = new Vector3(0, 0, 0);
             Scale = 0.04f;
-            BoneBinding = (AvatarBone)49;
+            BoneBinding = AvatarBone.PropRight;
         }
 
         public override void Throw(Player player)

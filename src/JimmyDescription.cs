@@ -26,7 +26,7 @@ namespace AvatarGalaxy
             // index plus one. A shorter array would throw IndexOutOfRangeException on the first
             // assignment past its end. A longer one would pass trailing zero bytes to
             // AvatarDescription.
-            byte[] AvatarDesctiption = new byte[1021];
+            byte[] AvatarDesctiption = new byte[Constants.AVATAR_DESCRIPTION_LENGTH];
             // Each byte is written in index order. A new C# array already starts all zero, so the
             // zero assignments here only make the full layout readable. Removing them would not
             // change the result.

@@ -285,9 +285,9 @@ namespace AvatarGalaxy
 
                 spriteBatch.DrawString(Fonts.Unifont18Font, PlanetPrompts[(byte)selectedPlanet], planetPromptPosition, PlanetPromptColors[(byte)selectedPlanet]);
 
-                spriteBatch.Draw(AssetLibrary.CronusMarker, CronusPosition, null, PlanetSelectColors[1], 0.0f, MarkerOrigin, 0.8f, SpriteEffects.None, 0);
-                spriteBatch.Draw(AssetLibrary.NuskuMarker, NuskuPosition, null, PlanetSelectColors[2], 0.0f, MarkerOrigin, 0.8f, SpriteEffects.None, 0);
-                spriteBatch.Draw(AssetLibrary.AntumMarker, AntumPosition, null, PlanetSelectColors[3], 0.0f, MarkerOrigin, 0.8f, SpriteEffects.None, 0);
+                spriteBatch.Draw(AssetLibrary.CronusMarker, CronusPosition, null, PlanetSelectColors[(byte)PlanetType.Cronus], 0.0f, MarkerOrigin, 0.8f, SpriteEffects.None, 0);
+                spriteBatch.Draw(AssetLibrary.NuskuMarker, NuskuPosition, null, PlanetSelectColors[(byte)PlanetType.Nusku], 0.0f, MarkerOrigin, 0.8f, SpriteEffects.None, 0);
+                spriteBatch.Draw(AssetLibrary.AntumMarker, AntumPosition, null, PlanetSelectColors[(byte)PlanetType.Antum], 0.0f, MarkerOrigin, 0.8f, SpriteEffects.None, 0);
 
                 spriteBatch.End();
             }

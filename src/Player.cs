@@ -171,8 +171,8 @@ namespace AvatarGalaxy
         {
             // Fill the list with 71 identity matrices up front, so that BonesToWorldSpace can
             // assign by index for every bone from 0 to AvatarRenderer.BoneCount - 1.
-            bonesWorldSpace = new List<Matrix>(71);
-            for (int i = 0; i < 71; i++)
+            bonesWorldSpace = new List<Matrix>(AvatarRenderer.BoneCount);
+            for (int i = 0; i < AvatarRenderer.BoneCount; i++)
                 bonesWorldSpace.Add(Matrix.Identity);
 
             Tween twister = new Tween(0f, 1f, 0.8f);
@@ -810,10 +810,10 @@ namespace AvatarGalaxy
                 }
             }
 
-            if (HeadPosition.Y < 0f - 5f)
+            if (HeadPosition.Y < Constants.Y_THRESHHOLD)
             {                
                 // Falling below -60 sets health to 0, only once while not already fragged.
-                if (HeadPosition.Y < 0f - 60f)
+                if (HeadPosition.Y < Constants.Y_THRESHHOLD_RESET)
                 {
                     if (!fragged)
                     {

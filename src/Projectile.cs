@@ -206,7 +206,7 @@ namespace AvatarGalaxy
         {
             gravity = 0;
             
-            Id = 0;
+            Id = (int)ProjectileType.FallingStarProjectile;
 
             // LANDING COORDINATES
             Position.X = random.Next(-100,100); 

@@ -8,7 +8,7 @@ namespace AvatarGalaxy
     {
         public static byte[] getDescription()
         {
-            return new byte[1021];
+            return new byte[Constants.AVATAR_DESCRIPTION_LENGTH];
         }
     }
 }

@@ -21,8 +21,8 @@ namespace AvatarGalaxy
 			Offset = new Vector3(-0.01f, 0f, 0.01f);
 			DefaultRotation = new Vector3(0, 0, 0);
 			Scale = SCALE;
-			BoneBinding = (AvatarBone)49;
-			DefaultRotation.Z = ((float)System.Math.PI / 2.0f);
+			BoneBinding = AvatarBone.PropRight;
+			DefaultRotation.Z = Constants.PIOV2;
 		}
 		
 		public void Draw(GameTime gameTime, DesertShark shark, Matrix view, Matrix projection)
