@@ -31,7 +31,7 @@ namespace AvatarGalaxy
                 new Vector3(27, 40, 76), new Vector3(13, 40, 71) };
 
             // Box relative to the bridge anchor; the Z extent of -17 to 17 makes it 34 blocks long
-            // while X spans only 2. After offsetting, X runs 69 to 71, Z runs 36 to 70, and Y gets
+            // while X spans only 3. After offsetting, X runs 69 to 72, Z runs 36 to 70, and Y gets
             // 31 added to both t and b.
             Bound3f bound = new Bound3f(-1, 1, 2, -2, -17, 17);
             // Each side is shifted by the matching anchor axis; leaving one out would put that

@@ -10,8 +10,8 @@ using com.obmefen.axe;
 
 namespace AvatarGalaxy {
     /// <summary>
-    /// Static holder for every shared model, texture, particle effect and planet. Everything here
-    /// is null until LoadContent has run once at startup.
+    /// Static holder for every shared model, texture, particle effect and planet. The models,
+    /// textures and particle effects are null until LoadContent has run once at startup.
     /// </summary>
     public class AssetLibrary
     {

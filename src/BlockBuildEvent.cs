@@ -8,8 +8,8 @@ namespace AvatarGalaxy
         public int BlockType;
 
         /// <summary>
-        /// Starts false for every new event; no shown code sets it, so any use as a sent-once
-        /// marker is up to callers.
+        /// Starts false for every new event; NetworkManager sets it once the event is written to a
+        /// packet, and BlockManager.Update then drops the event from its network queue.
         /// </summary>
         public bool IsNetworkWritten = false;
 

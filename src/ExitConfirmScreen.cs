@@ -57,8 +57,7 @@ namespace AvatarGalaxy
 			message2Pos = new Vector2(GameProperties.ScreenCenterPoint.X, GameProperties.ScreenCenterPoint.Y + 30);
 
 			
-			// The quit label is placed beside the A button and the cancel label beside B, despite
-			// the field names.
+			// The quit label is placed beside the A button and the cancel label beside B.
 			QuitTextOffset = new Vector2(APosition.X + 65, APosition.Y + 5);
 			CancelTextOffset = new Vector2(BPosition.X + 65, BPosition.Y + 5);
         }

@@ -19,8 +19,7 @@ namespace AvatarGalaxy
     class GalaxyGame : TechCraftGame
     {
         /// <summary>
-        /// Turns on the debug helper setup in Initialize; it must be set before Initialize runs to
-        /// have any effect.
+        /// Turns on the debug drawing, and, if set before Initialize runs, the debug helper setup.
         /// </summary>
         public static bool DEBUG_MODE = false;
 

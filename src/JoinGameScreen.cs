@@ -94,7 +94,8 @@ namespace AvatarGalaxy
                 // the search. The catch below clears all screens, shows why and turns online play
                 // off.
                 GalaxyGame.getInstance().networkSession = NetworkSession.Join(selected.AvailableNetworkSession);
-                // The manager is built from the properties of the session that was just joined.
+                // The manager attaches to the session that was just joined; it does not read the
+                // properties passed to it.
                 GalaxyGame.getInstance().networkManager = new NetworkManager(selected.AvailableNetworkSession.SessionProperties);
                 
                 this.parent.ExitFromChild(this);

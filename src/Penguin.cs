@@ -50,7 +50,8 @@ namespace AvatarGalaxy
             this.startPosition = startPosition;
             this.endPosition = endPosition;
             // The target starts as the start position, so the first Update finds the distance to
-            // it as zero and heads straight for the end.
+            // it as zero and, since targetType starts as End, targets the start again; the second
+            // Update heads for the end.
             this.target = startPosition;
 
             // Zero at construction, since target equals startPosition.

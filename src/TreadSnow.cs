@@ -8,7 +8,7 @@ using Microsoft.Xna.Framework.Graphics;
 namespace AvatarGalaxy
 {
     /// <summary>
-    /// Particle settings for tread snow; the class lives in Sky.cs.
+    /// Particle settings for tread snow.
     /// </summary>
     public class TreadSnow : ParticleSystem
     {
